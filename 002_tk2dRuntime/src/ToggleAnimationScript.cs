@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class ToggleAnimationScript : MonoBehaviour {
+
+	private void toggleAnimation() {
+		tk2dAnimatedSprite comp = (tk2dAnimatedSprite)(GetComponent ("tk2dAnimatedSprite"));
+		comp.Resume ();
+		comp.Pause ();
+	}
+	
+	private void pauseAnimation()
+	{
+		tk2dAnimatedSprite comp = (tk2dAnimatedSprite)(GetComponent ("tk2dAnimatedSprite"));
+		comp.Pause ();
+	}
+
+
+	private void resumeAnimation()
+	{
+		tk2dAnimatedSprite comp = (tk2dAnimatedSprite)(GetComponent ("tk2dAnimatedSprite"));
+		comp.Resume ();
+	}
+}

@@ -37,7 +37,7 @@ public class DragObject : MonoBehaviour
         }
       }
     }
-    if ( ( this.cameraToProjectThru == null ) && (Extensions.get_length((Array) Camera.allCameras) != 0))
+    if ( ( this.cameraToProjectThru == null ) && (Extensions.get_length((System.Array) Camera.allCameras) != 0))
         this.cameraToProjectThru = Camera.allCameras[0];
   }
 

@@ -110,10 +110,10 @@ public class ScrollItemSwitcher : MonoBehaviour
 			return;
 		}
 		parent.SetActiveRecursively(true);
-		string message = "HideButton";
+		string message = "hideButton";
 		if (show)
 		{
-			message = "ShowButton";
+			message = "showButton";
 		}
 		Transform child;
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(parent.transform);

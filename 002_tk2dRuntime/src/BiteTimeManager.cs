@@ -156,7 +156,7 @@ biteCountRateOnPauseSet = biteCountRateOnPause;
 	public void OnApplicationQuit()
 	{
 		Debug.Log("Application Quit:");
-		PlayerPrefs.SetInt("biteCountMaxOnPause",_BiteCountRateOnPause);
+		PlayerPrefs.SetInt("biteCountRateOnPause",_BiteCountRateOnPause);
 		PlayerPrefs.SetInt("ApplicationQuit",1);
 		
 

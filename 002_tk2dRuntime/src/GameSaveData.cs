@@ -20,6 +20,7 @@ public class TableItemData{
 	public Data manage;
 	
 	[Serializable]
+	[System.Xml.Serialization.XmlType("ItemData")]
 	public struct Data {
 		[SerializeField]	public float locationX;
 		[SerializeField]	public float locationY;

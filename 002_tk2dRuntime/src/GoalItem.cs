@@ -46,14 +46,10 @@ public class GoalItem : MonoBehaviour {
 		else
 		{
 			// A cell that already has a key keeps it on a repeat call and does not advance the
-			// counter. With the counter at n > 0 the cell takes goalsKeys[n-1]; at zero it takes
-			// no key and shows no message.
+			// counter. With the counter at n the cell takes goalsKeys[n].
 			if(this.GoalID == null)
 			{
-				if(GlobalObject.goalsKeyCount > 0)
-				{
-					this.GoalID = global.goalsKeys[GlobalObject.goalsKeyCount-1].ToString();
-				}		
+				this.GoalID = global.goalsKeys[GlobalObject.goalsKeyCount].ToString();
 				GlobalObject.goalsKeyCount++;
 			}
 			

@@ -76,7 +76,7 @@ public class GoalsManager : MonoBehaviour {
 		//first set of goals
 		if(0<earned && earned<50)
 		{
-            int complete = PlayerPrefs.GetInt("FirstPoint");
+            int complete = PlayerPrefs.GetInt("1point");
             if (complete < 100) {
                 submitAchievement("1point", 100, 5);    
                 displayAchieve("Your First Point!", 2);
@@ -84,7 +84,7 @@ public class GoalsManager : MonoBehaviour {
     	}
 		else if(100<=earned && earned<=150)
 		{
-            int complete = PlayerPrefs.GetInt("HundredPoints");
+            int complete = PlayerPrefs.GetInt("100point");
             if (complete < 100) {
                 // Lower milestones are submitted again, so a score of 1020 marks 1point, 100point
                 // and 1000point all at once.
@@ -95,7 +95,7 @@ public class GoalsManager : MonoBehaviour {
 		}
 		else if(1000<=earned && earned<=1050)
 		{
-            int complete = PlayerPrefs.GetInt("ThousandPoints");
+            int complete = PlayerPrefs.GetInt("1000point");
             if (complete < 100) {
                 submitAchievement("1point", 100);
                 submitAchievement("100point", 100);
@@ -105,7 +105,7 @@ public class GoalsManager : MonoBehaviour {
 		}
 		else if(10000<=earned && earned<=10100)
 		{
-            int complete = PlayerPrefs.GetInt("TenThousandPoints");
+            int complete = PlayerPrefs.GetInt("10000point");
             if (complete < 100) {
                 submitAchievement("1point", 100);
                 submitAchievement("100point", 100);
@@ -116,7 +116,7 @@ public class GoalsManager : MonoBehaviour {
 		}
 		else if(50000<=earned && earned<=50200)
 		{
-            int complete = PlayerPrefs.GetInt("FiftyThousandPoints");
+            int complete = PlayerPrefs.GetInt("50000point");
             if (complete < 100) {
                 submitAchievement("1point", 100);
                 submitAchievement("100point", 100);
@@ -127,7 +127,7 @@ public class GoalsManager : MonoBehaviour {
 		}
 		else if(100000<=earned)
 		{
-            int complete = PlayerPrefs.GetInt("HundredThousandPoints");
+            int complete = PlayerPrefs.GetInt("1000000point");
             if (complete < 100) {
                 submitAchievement("1point", 100);
                 submitAchievement("100point", 100);

@@ -406,7 +406,7 @@ public class MainMenuController : MonoBehaviour
 			
 			GameObject globalObject = GameObject.FindWithTag("GlobalObject");
 			globalObject.SendMessage("DisplayMoreApps");
-			globalObject.SendMessage("DisplayAdForLoc", "MoreGamesBtn");
+			globalObject.SendMessage("DisplayAdForLocation", "MoreGamesBtn");
 		}
 
 

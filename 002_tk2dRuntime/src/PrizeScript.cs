@@ -34,12 +34,12 @@ public class PrizeScript : MonoBehaviour {
 		MuddyBears = 10,
 		PinkWatch = 11,
 		Soccerball = 12,
-		Sqwiggles = 13,
+		Sqwigglies = 13,
 		Top = 14,
 		Whistle = 15,
 		YoYo = 16,
 		ToyHorn = 17,
-		BlackGlasses = 18
+		Sunglasses = 18
 	};
 
 	public string prizeName = "";
@@ -216,7 +216,7 @@ public class PrizeScript : MonoBehaviour {
 				gm.SetScore("Soccer", int.Parse(GlobalObject.Soccer));
 			}
 			break;
-		case PrizeTypes.Sqwiggles:
+		case PrizeTypes.Sqwigglies:
 			drops = PlayerPrefs.GetInt("Drops"+prizeName);
 			drops++;
 			PlayerPrefs.SetInt("Drops"+prizeName,drops);
@@ -235,7 +235,7 @@ public class PrizeScript : MonoBehaviour {
 				gm.SetScore("Sqwigglies", int.Parse(GlobalObject.Sqwigglies));
 			}
 			break;
-		case PrizeTypes.BlackGlasses:
+		case PrizeTypes.Sunglasses:
 			drops = PlayerPrefs.GetInt("Drops"+prizeName);
 			drops++;
 			PlayerPrefs.SetInt("Drops"+prizeName,drops);

@@ -34,7 +34,7 @@ public class RewardsController : MonoBehaviour {
 		makeDailyReward("Day6", 2 + rewards22DayCount, "CDB-FudgeBrownie", "CDB_Bite_Fudge_Off");
 		makeDailyReward("Day7", 2 + rewards22DayCount, "CDB-MuddyBear", "Muddy_Bear_Off");
 		makeDailyReward("Day8", 1 + rewards22DayCount, "CDB-GreenSquiggle", "Squiggle_Green_Off");
-		makeDailyReward("Day9", 1 + rewards22DayCount, "CDB-PingSquiggle", "Squiggle_Off");
+		makeDailyReward("Day9", 1 + rewards22DayCount, "CDB-PinkSquiggle", "Squiggle_Off");
 		makeDailyReward("Day10", 2 + rewards22DayCount, "CDB-CherryBomb", "Cherry_Bomb_Off");
 		makeDailyReward("Day11", 1 + rewards22DayCount, "CDB-PrizeCoin", "Prize_Coin_Off");
 		makeDailyReward("Day12", 1 + rewards22DayCount, "CDB-ShakeTable", "Shake_Table_Off");
@@ -157,9 +157,9 @@ public class RewardsController : MonoBehaviour {
 		popupClone.SendMessage("counterDay3",  DailyRewardList["Day" + (rewardsCount+2)].quantity);
 		popupClone.SendMessage("counterDay4",  DailyRewardList["Day" + (rewardsCount+3)].quantity);
 
-		int tmpPrizeCounter = PlayerPrefs.GetInt(DailyRewardList["Day1"].productName);
-		int tmpTotPrize = tmpPrizeCounter + DailyRewardList["Day1"].quantity;
-		PlayerPrefs.SetInt(DailyRewardList["Day1"].productName,tmpTotPrize);
+		int tmpPrizeCounter = PlayerPrefs.GetInt(DailyRewardList["Day" + rewardsCount].productName);
+		int tmpTotPrize = tmpPrizeCounter + DailyRewardList["Day" + rewardsCount].quantity;
+		PlayerPrefs.SetInt(DailyRewardList["Day" + rewardsCount].productName,tmpTotPrize);
 		
 	}
 

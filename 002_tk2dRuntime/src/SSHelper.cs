@@ -9,7 +9,7 @@ public class SSHelper : MonoBehaviour {
 	
 	public static void LoadPluginResourceToPersistentDataPath(string resourcePath){
 		string resource = resourcePath.Remove(resourcePath.Length-6);
-		TextAsset resourceData = Resources.Load (resourcePath, typeof(TextAsset)) as TextAsset;
+		TextAsset resourceData = Resources.Load (resource, typeof(TextAsset)) as TextAsset;
 		WriteBytesToPath(resourceData.bytes,Application.persistentDataPath + "/" + resource);
 	}
 		

@@ -67,9 +67,8 @@ public class StoreBoxController : MonoBehaviour {
     	else if (Input.GetMouseButton(0)) {
         	Vector2 touchPos = new Vector2(Input.mousePosition.x/Screen.width, Input.mousePosition.y/Screen.height);
         	// Because the coordinates are screen fractions, a drag needs the pointer to travel a
-        	// distance of 1.0, for example from the left edge to the right edge at the same
-        	// height.
-        	if (Vector2.Distance(touchStart, touchPos) >= 1.0) {
+        	// distance of 0.02, a fiftieth of the screen's width or height.
+        	if (Vector2.Distance(touchStart, touchPos) >= 0.02) {
          		isDragging = true;
        		}
          	touchLast = touchPos;

@@ -241,7 +241,8 @@ namespace UnityEngine
 		{
 			AnimationState state = this[animation];
 			if (state == null) { Debug.LogWarning("The animation state " + animation + " could not be played because it couldn't be found!"); return false; }
-			foreach (AnimationState s in states) { s.enabled = false; s.time = 0; }
+			// A clip already playing goes on without rewinding; the others stop.
+			foreach (AnimationState s in states) if (s != state) { s.enabled = false; s.time = 0; }
 			state.enabled = true;
 			return true;
 		}

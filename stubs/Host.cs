@@ -99,7 +99,7 @@ namespace UnityEngine
 		internal static bool inFrame;
 		static int loadingDepth;
 		static readonly List<GameObject> loaded = new List<GameObject>();
-		static readonly Dictionary<string, MethodInfo[]> methods = new Dictionary<string, MethodInfo[]>();
+		static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo[]> methods = new Dictionary<KeyValuePair<Type, string>, MethodInfo[]>();
 
 		internal static IEnumerable<GameObject> Live() { return objects.Where(g => !g.destroyed).ToList(); }
 		internal static List<MonoBehaviour> Behaviours() { return Live().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList(); }
@@ -180,14 +180,20 @@ namespace UnityEngine
 
 		internal static void EndOfFrame()
 		{
-			foreach (var d in destroyQueue.Where(d => d.Key <= Time.time).ToList())
+			// A level asked for by OnDisable/OnDestroy here waits for the next end of frame, as Unity never loads one at once.
+			inFrame = true;
+			try
 			{
-				destroyQueue.Remove(d);
-				if (d.Value) DestroyNow(d.Value);
+				foreach (var d in destroyQueue.Where(d => d.Key <= Time.time).ToList())
+				{
+					destroyQueue.Remove(d);
+					if (d.Value) DestroyNow(d.Value);
+				}
+				List<Action> loads = pendingLoads.ToList();
+				pendingLoads.Clear();
+				foreach (Action load in loads) load();
 			}
-			List<Action> loads = pendingLoads.ToList();
-			pendingLoads.Clear();
-			foreach (Action load in loads) load();
+			finally { inFrame = false; }
 		}
 
 		internal static void DestroyNow(Object obj)
@@ -259,7 +265,7 @@ namespace UnityEngine
 		internal static MethodInfo Method(Type type, string name, object value)
 		{
 			MethodInfo[] found;
-			string key = type.FullName + "." + name;
+			var key = new KeyValuePair<Type, string>(type, name);
 			if (!methods.TryGetValue(key, out found))
 			{
 				var all = new List<MethodInfo>();

@@ -196,7 +196,7 @@ namespace UnityEngine
 	{
 		public float time;
 		public string functionName;
-		public string stringParameter;
+		public string stringParameter = "";
 	}
 
 	public class AnimationClip : Object

@@ -278,8 +278,12 @@ namespace UnityEngine
 			return withValue ?? found.FirstOrDefault(m => m.GetParameters().Length == 0);
 		}
 
+		/// <summary>What a message sent without a value carries: only a method that takes nothing receives it, as in Unity.</summary>
+		internal static readonly object NoValue = new object();
+
 		static bool Fits(Type parameter, object value)
 		{
+			if (value == NoValue) return false;
 			return value == null ? !parameter.IsValueType : parameter.IsInstanceOfType(value);
 		}
 

@@ -20,9 +20,13 @@ public class InputDragScrollTests : HostTest
 		void MouseWheel(object p) { Note("MouseWheel", p); }
 		void CancelCapture() { Note("CancelCapture", null); }
 		void Grabbed(object p) { Note("Grabbed", p); }
+		void Grabbed() { Note("Grabbed", null); }
 		void Dragged(object p) { Note("Dragged", p); }
+		void Dragged() { Note("Dragged", null); }
 		void Released(object p) { Note("Released", p); }
+		void Released() { Note("Released", null); }
 		void Scrolled(object p) { Note("Scrolled", p); }
+		void Scrolled() { Note("Scrolled", null); }
 	}
 
 	public InputDragScrollTests()

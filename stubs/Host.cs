@@ -12,7 +12,9 @@ namespace UnityEngine
 {
 	public static class Host
 	{
-		/// <summary>An empty world: no objects, prefabs, levels, prefs, input, time or logs; a 480x800 screen and a fresh data folder.</summary>
+		static string dataFolder;
+
+		/// <summary>An empty world: no objects, prefabs, levels, prefs, input, time or logs; an unpaid store, a 480x800 screen and a fresh data folder.</summary>
 		public static void Reset()
 		{
 			foreach (GameObject go in World.objects.ToList()) go.destroyed = true;
@@ -27,7 +29,9 @@ namespace UnityEngine
 			Debug.messages.Clear();
 			Screen.width = 480; Screen.height = 800;
 			Application.Reset();
-			Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "host-" + Guid.NewGuid().ToString("N"));
+			Prime31.Billing.paid = false;
+			if (dataFolder != null && Directory.Exists(dataFolder)) Directory.Delete(dataFolder, true);
+			Application.persistentDataPath = dataFolder = Path.Combine(Path.GetTempPath(), "host-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(Application.persistentDataPath);
 		}
 

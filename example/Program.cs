@@ -81,6 +81,7 @@ static class Program
 		for (int i = 0; i < 60 && Application.loadedLevelName != "Table-Default"; i++) Host.Frame();
 		Host.Frames(2);
 		Console.WriteLine("Loaded level: " + Application.loadedLevelName);
+		int loaded = GameObject.FindGameObjectsWithTag("Bites").Length;
 
 		foreach (float x in new[] { 120f, 240f, 360f })
 		{
@@ -97,11 +98,12 @@ static class Program
 
 		GlobalObject global = GameObject.FindWithTag("GlobalObject").GetComponent<GlobalObject>();
 		string save = Path.Combine(Application.persistentDataPath, GameObject.FindWithTag("TableSceneController").GetComponent<GameSaveData>().filePath);
-		Console.WriteLine("Bites dropped: " + dropped.Length + ", on the table now: " + GameObject.FindGameObjectsWithTag("Bites").Length);
+		Console.WriteLine("Pieces loaded: " + loaded + ", dropped: " + (dropped.Length - loaded) + ", on the table after one scored: " + GameObject.FindGameObjectsWithTag("Bites").Length);
 		Console.WriteLine("CDB-Original bites left: " + before + " -> " + PlayerPrefs.GetInt("CDB-Original"));
 		Console.WriteLine("GlobalScore: " + PlayerPrefs.GetInt("GlobalScore"));
 		Console.WriteLine("Goals finished: " + string.Join(", ", global.goalsKeys.Where(k => PlayerPrefs.GetInt(k) >= 100)));
 		Console.WriteLine("Saved table (" + save + "):");
 		Console.WriteLine(File.Exists(save) ? File.ReadAllText(save) : "(none)");
+		Host.Quit();
 	}
 }

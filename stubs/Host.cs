@@ -89,7 +89,8 @@ namespace UnityEngine
 
 		public static void RegisterResource(string path, Object asset) { Resources.assets[path] = asset; }
 
-		public static void Quit() { foreach (MonoBehaviour b in World.Behaviours()) World.Call(b, "OnApplicationQuit", null, false); }
+		/// <summary>OnApplicationQuit to every behaviour, then the prefs are written, as Unity does on quit.</summary>
+		public static void Quit() { foreach (MonoBehaviour b in World.Behaviours()) World.Call(b, "OnApplicationQuit", null, false); PlayerPrefs.Save(); }
 		public static void Pause(bool paused) { foreach (MonoBehaviour b in World.Behaviours()) World.Call(b, "OnApplicationPause", paused, false); }
 	}
 

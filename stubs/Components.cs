@@ -24,7 +24,6 @@ namespace UnityEngine
 		}
 		public void SetTexture(string propertyName, Texture texture) { textures[propertyName] = texture; }
 		public Texture GetTexture(string propertyName) { Texture t; return textures.TryGetValue(propertyName, out t) ? t : null; }
-		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 		public Vector2 mainTextureOffset
 		{
 			get { Vector2 o; return offsets.TryGetValue("_MainTex", out o) ? o : Vector2.zero; }
@@ -38,7 +37,6 @@ namespace UnityEngine
 		Material mat;
 		/// <summary>Each renderer gets its own copy of the material, as in Unity.</summary>
 		public Material material { get { return mat ?? (mat = new Material()); } set { mat = value; } }
-		public Material sharedMaterial { get { return material; } set { mat = value; } }
 		internal override void OnCloned() { if (mat != null) mat = new Material(mat); }
 	}
 	public class MeshRenderer : Renderer { }
@@ -49,15 +47,12 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public bool loop, mute;
-		public float volume = 1f, pitch = 1f;
 		/// <summary>No sound is made: a source plays from Play until Stop.</summary>
 		public bool isPlaying { get; private set; }
 		/// <summary>Host-side: every clip started on this source, in order.</summary>
 		public readonly List<AudioClip> played = new List<AudioClip>();
 		public void Play() { isPlaying = true; played.Add(clip); }
 		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
 		public void PlayOneShot(AudioClip oneShot) { played.Add(oneShot); }
 		internal override void OnCloned() { isPlaying = false; played.Clear(); }
 	}
@@ -66,7 +61,6 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public bool isTrigger;
-		public Rigidbody attachedRigidbody { get { return rigidbody; } }
 		/// <summary>The world box: centre and half extents.</summary>
 		internal virtual void Box(out Vector3 centre, out Vector3 half) { centre = transform.position; half = Vector3.zero; }
 	}
@@ -83,15 +77,11 @@ namespace UnityEngine
 		}
 	}
 
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-
 	public class Rigidbody : Component
 	{
 		public bool isKinematic, useGravity = true;
 		public Vector3 velocity;
 		public float mass = 1f;
-		public void AddForce(Vector3 force) { velocity += force / mass; }
-		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius) { AddExplosionForce(explosionForce, explosionPosition, explosionRadius, 0f); }
 		/// <summary>Pushes away from the explosion, weaker with distance, nothing beyond the radius; the upward modifier lifts the push's origin.</summary>
 		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier)
 		{
@@ -160,7 +150,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public int cullingMask = -1;
-		public bool orthographic = true;
 		public float orthographicSize = 5f;
 		public float depth;
 		public float nearClipPlane = 0.3f;
@@ -172,19 +161,12 @@ namespace UnityEngine
 		{
 			get { return World.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Camera>()).Where(c => c.enabled).OrderBy(c => c.depth).ToArray(); }
 		}
-		public static Camera main { get { return allCameras.FirstOrDefault(c => c.tag == "MainCamera") ?? allCameras.FirstOrDefault(); } }
 
 		public Vector3 ScreenToWorldPoint(Vector3 position)
 		{
 			float vx = (position.x / Screen.width - rect.x) / rect.width, vy = (position.y / Screen.height - rect.y) / rect.height;
 			Vector3 p = transform.position;
 			return new Vector3(p.x + (vx * 2 - 1) * orthographicSize * aspect, p.y + (vy * 2 - 1) * orthographicSize, p.z + position.z);
-		}
-		public Vector3 WorldToScreenPoint(Vector3 position)
-		{
-			Vector3 p = transform.position;
-			float vx = ((position.x - p.x) / (orthographicSize * aspect) + 1) / 2, vy = ((position.y - p.y) / orthographicSize + 1) / 2;
-			return new Vector3((vx * rect.width + rect.x) * Screen.width, (vy * rect.height + rect.y) * Screen.height, position.z - p.z);
 		}
 		public Ray ScreenPointToRay(Vector3 position)
 		{
@@ -214,7 +196,6 @@ namespace UnityEngine
 		public float speed = 1f, time;
 		public WrapMode wrapMode;
 		public bool enabled;
-		public float length { get { return clip.length; } }
 	}
 
 	public class Animation : Behaviour, IEnumerable
@@ -223,7 +204,6 @@ namespace UnityEngine
 		List<string> queued = new List<string>();
 		public AnimationClip clip;
 		public WrapMode wrapMode;
-		public bool playAutomatically = true;
 
 		public void AddClip(AnimationClip clip, string newName)
 		{
@@ -236,7 +216,6 @@ namespace UnityEngine
 		public bool isPlaying { get { return states.Any(s => s.enabled); } }
 		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
 
-		public bool Play() { return clip != null && Play(clip.name); }
 		public bool Play(string animation)
 		{
 			AnimationState state = this[animation];
@@ -246,10 +225,8 @@ namespace UnityEngine
 			state.enabled = true;
 			return true;
 		}
-		public bool Play(string animation, PlayMode mode) { return Play(animation); }
 		/// <summary>No blending here: the clip plays at once.</summary>
 		public void CrossFade(string animation) { Play(animation); }
-		public void CrossFade(string animation, float fadeLength) { Play(animation); }
 		public void PlayQueued(string animation) { PlayQueued(animation, QueueMode.CompleteOthers); }
 		public void PlayQueued(string animation, QueueMode queue)
 		{
@@ -257,7 +234,6 @@ namespace UnityEngine
 			if (queue == QueueMode.PlayNow || !isPlaying) Play(animation); else queued.Add(animation);
 		}
 		public void Stop() { foreach (AnimationState s in states) { s.enabled = false; s.time = 0; } queued.Clear(); }
-		public void Stop(string name) { AnimationState s = this[name]; if (s != null) { s.enabled = false; s.time = 0; } }
 
 		/// <summary>Moves each playing clip on and sends the events it passes; a finished clip stops and the next queued one starts.</summary>
 		internal void Advance(float deltaTime)

@@ -10,11 +10,9 @@ using System.Linq;
 namespace UnityEngine
 {
 	public enum KeyCode { None, Escape, Home, Menu, Space, Return }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public enum ThreadPriority { Low, BelowNormal, Normal, High }
 	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 	public enum QueueMode { CompleteOthers, PlayNow }
-	public enum PlayMode { StopSameLayer, StopAll }
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
@@ -23,21 +21,17 @@ namespace UnityEngine
 	{
 		public static float time { get; internal set; }
 		public static float deltaTime { get; internal set; }
-		public static int frameCount { get; internal set; }
 	}
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
-		public Vector2 deltaPosition;
-		public TouchPhase phase;
 	}
 
 	public static class Input
 	{
 		static readonly HashSet<int> buttons = new HashSet<int>(), lastButtons = new HashSet<int>();
-		static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), lastKeys = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static Touch[] touchList = new Touch[0];
 		public static Vector3 mousePosition { get; set; }
@@ -52,25 +46,20 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return buttons.Contains(button) && !lastButtons.Contains(button); }
 		public static bool GetMouseButtonUp(int button) { return !buttons.Contains(button) && lastButtons.Contains(button); }
 		/// <summary>"Fire1" is the left mouse button, as in Unity's default input settings.</summary>
-		public static bool GetButton(string buttonName) { return buttonName == "Fire1" && GetMouseButton(0); }
 		public static bool GetButtonDown(string buttonName) { return buttonName == "Fire1" && GetMouseButtonDown(0); }
 		public static bool GetButtonUp(string buttonName) { return buttonName == "Fire1" && GetMouseButtonUp(0); }
 		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
-		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key) && !lastKeys.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return !keys.Contains(key) && lastKeys.Contains(key); }
 		public static float GetAxis(string axisName) { float v; return axes.TryGetValue(axisName, out v) ? v : 0f; }
 		public static int touchCount { get { return touchList.Length; } }
 		public static Touch GetTouch(int index) { return touchList[index]; }
-		public static Touch[] touches { get { return touchList.ToArray(); } }
 
 		internal static void EndFrame()
 		{
 			lastButtons.Clear(); lastButtons.UnionWith(buttons);
-			lastKeys.Clear(); lastKeys.UnionWith(keys);
 		}
 		internal static void Reset()
 		{
-			buttons.Clear(); lastButtons.Clear(); keys.Clear(); lastKeys.Clear(); axes.Clear();
+			buttons.Clear(); lastButtons.Clear(); keys.Clear(); axes.Clear();
 			touchList = new Touch[0]; mousePosition = Vector3.zero;
 		}
 	}
@@ -106,7 +95,6 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		public byte[] bytes;
-		public string text { get { return bytes == null ? "" : System.Text.Encoding.UTF8.GetString(bytes); } }
 	}
 
 	public static class Resources

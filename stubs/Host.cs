@@ -25,7 +25,7 @@ namespace UnityEngine
 			Resources.assets.Clear();
 			PlayerPrefs.DeleteAll();
 			Input.Reset();
-			Time.time = 0; Time.deltaTime = 0; Time.frameCount = 0;
+			Time.time = 0; Time.deltaTime = 0;
 			Debug.messages.Clear();
 			Screen.width = 480; Screen.height = 800;
 			Application.Reset();
@@ -40,7 +40,6 @@ namespace UnityEngine
 		{
 			Time.deltaTime = deltaTime;
 			Time.time += deltaTime;
-			Time.frameCount++;
 			World.inFrame = true;
 			try
 			{
@@ -61,7 +60,7 @@ namespace UnityEngine
 						if (r.done) b.routines.Remove(r);
 					}
 				}
-				foreach (GameObject go in World.Live().ToList())
+				foreach (GameObject go in World.Live())
 					foreach (Animation a in go.GetComponents<Animation>()) if (go.activeInHierarchy && a.enabled) a.Advance(deltaTime);
 				foreach (MonoBehaviour b in World.Behaviours()) if (World.Running(b)) World.Call(b, "LateUpdate", null, false);
 			}
@@ -259,12 +258,6 @@ namespace UnityEngine
 			while (bottom.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) bottom = bottom.BaseType;
 			bottom.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null).Invoke(c, null);
 			return c;
-		}
-
-		internal static Type FindType(string name)
-		{
-			return AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => { try { return a.GetTypes(); } catch { return new Type[0]; } })
-				.First(t => t.Name == name && typeof(Component).IsAssignableFrom(t));
 		}
 
 		internal static MethodInfo Method(Type type, string name, object value)

@@ -74,7 +74,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true) { }
 		internal GameObject(string name, bool inScene)
 		{
@@ -102,19 +101,16 @@ namespace UnityEngine
 			if (activeInHierarchy) World.Wake(c);
 			return c;
 		}
-		public Component AddComponent(string className) { return AddComponent(World.FindType(className)); }
 
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
 		public Component GetComponent(Type type) { return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c)); }
 		public Component GetComponent(string type) { return components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type); }
 		public T[] GetComponents<T>() where T : Component { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
-		public T GetComponentInChildren<T>() where T : Component { return GetComponentsInChildren<T>().FirstOrDefault(); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
 		{
 			return transform.Subtree().Where(g => includeInactive || g.activeInHierarchy || !inScene).SelectMany(g => g.GetComponents<T>()).ToArray();
 		}
-		public Component[] GetComponentsInChildren(Type type) { return transform.Subtree().SelectMany(g => g.components).Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray(); }
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
@@ -134,10 +130,6 @@ namespace UnityEngine
 				if (c is MonoBehaviour && !c.destroyed) received |= World.Call(c, methodName, value, true);
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			foreach (GameObject g in transform.Subtree().ToArray()) g.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
 		}
 
 		public static GameObject Find(string name)
@@ -165,14 +157,11 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public Component GetComponent(string type) { return gameObject.GetComponent(type); }
-		public T GetComponentInChildren<T>() where T : Component { return gameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return gameObject.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return gameObject.GetComponentsInChildren<T>(includeInactive); }
 		public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
 		public void SendMessage(string methodName, SendMessageOptions options) { gameObject.SendMessage(methodName, options); }
 		public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObject.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.BroadcastMessage(methodName, value, options); }
 		/// <summary>Called on a fresh copy after its fields were copied, so engine components can own their state.</summary>
 		internal virtual void OnCloned() { }
 	}
@@ -180,7 +169,7 @@ namespace UnityEngine
 	public class Behaviour : Component
 	{
 		bool enabledFlag = true;
-		internal bool awoken, onEnableCalled;
+		internal bool awoken;
 		public bool enabled
 		{
 			get { return enabledFlag; }
@@ -200,9 +189,6 @@ namespace UnityEngine
 		internal readonly List<KeyValuePair<float, string>> invokes = new List<KeyValuePair<float, string>>();
 
 		public void Invoke(string methodName, float time) { invokes.Add(new KeyValuePair<float, string>(Time.time + time, methodName)); }
-		public void CancelInvoke() { invokes.Clear(); }
-		public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.Value == methodName); }
-		public bool IsInvoking(string methodName) { return invokes.Any(i => i.Value == methodName); }
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			var r = new Routine(routine);
@@ -210,9 +196,6 @@ namespace UnityEngine
 			r.Step(this);
 			return r.handle;
 		}
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine((IEnumerator)World.Method(GetType(), methodName, null).Invoke(this, null)); }
-		public void StopAllCoroutines() { routines.Clear(); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class YieldInstruction { }
@@ -226,8 +209,6 @@ namespace UnityEngine
 	{
 		public bool isDone { get; internal set; }
 		public float progress { get { return isDone ? 1f : 0f; } }
-		public ThreadPriority priority { get; set; }
-		public bool allowSceneActivation { get; set; }
 	}
 
 	/// <summary>A running coroutine: resumed by the frame loop while its wait is over.</summary>

@@ -23,10 +23,8 @@ namespace UnityEngine
 			set { localPosition = parentTransform == null ? value : value - parentTransform.position; }
 		}
 		public Quaternion rotation { get { return rot; } set { rot = value; euler = value.eulerAngles; } }
-		public Quaternion localRotation { get { return rotation; } set { rotation = value; } }
 		public Vector3 eulerAngles { get { return euler; } set { euler = value; rot = Quaternion.Euler(value); } }
 		public Vector3 localEulerAngles { get { return eulerAngles; } set { eulerAngles = value; } }
-		public Vector3 lossyScale { get { return localScale; } }
 
 		public Transform parent
 		{
@@ -43,10 +41,8 @@ namespace UnityEngine
 			}
 		}
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public Transform Find(string name) { return children.FirstOrDefault(c => c.name == name); }
-		public Transform FindChild(string name) { return Find(name); }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
 		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }

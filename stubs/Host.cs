@@ -240,7 +240,7 @@ namespace UnityEngine
 				for (Type t = type; t != typeof(MonoBehaviour); t = t.BaseType)
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					{
-						if (f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.GetValue(made) != null) continue;
+						if (!Serialized(f) || f.GetValue(made) != null) continue;
 						if (f.FieldType == typeof(string)) f.SetValue(made, "");
 						else if (f.FieldType.IsArray) f.SetValue(made, System.Array.CreateInstance(f.FieldType.GetElementType(), 0));
 						else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(made, Activator.CreateInstance(f.FieldType));
@@ -248,15 +248,20 @@ namespace UnityEngine
 			return made;
 		}
 
+		/// <summary>What Unity serializes of a script: public or [SerializeField] fields that are not [NonSerialized].</summary>
+		static bool Serialized(FieldInfo f) { return !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)); }
+
+		static ConstructorInfo Parameterless(Type type) { return type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null); }
+
 		static Component Construct(Type type)
 		{
-			if (type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+			if (Parameterless(type) != null)
 				return (Component)Activator.CreateInstance(type, true);
 			// A script with only a constructor that takes values is still made, as Unity does, with its base's fields set up.
 			var c = (Component)RuntimeHelpers.GetUninitializedObject(type);
 			Type bottom = type;
-			while (bottom.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) bottom = bottom.BaseType;
-			bottom.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null).Invoke(c, null);
+			while (Parameterless(bottom) == null) bottom = bottom.BaseType;
+			Parameterless(bottom).Invoke(c, null);
 			return c;
 		}
 
@@ -342,8 +347,8 @@ namespace UnityEngine
 			for (Type t = from.GetType(); t != typeof(MonoBehaviour) && t != typeof(Component) && t != typeof(Behaviour); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					// Scripts keep what Unity serializes (public or [SerializeField], not [NonSerialized]); the rest starts fresh.
-					if (script && (f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)))) continue;
+					// Scripts keep what Unity serializes; the rest starts fresh.
+					if (script && !Serialized(f)) continue;
 					if (f.IsInitOnly && !script) continue;
 					f.SetValue(to, Remap(f.GetValue(from), map));
 				}

@@ -22,20 +22,7 @@ public class GoalsPrizesStoreTests : HostTest
 
 	static readonly System.Type[] Parts = { typeof(tk2dTextMesh), typeof(SetTextScript), typeof(SetTextColor), typeof(MeshRenderer), typeof(AudioSource), typeof(Animation), typeof(AnimationController) };
 
-	static GameObject N(string name, GameObject parent, params System.Type[] types)
-	{
-		var go = parent.inScene ? new GameObject(name) : Host.NewPrefab(name, parent);
-		if (parent.inScene) go.transform.parent = parent.transform;
-		foreach (var t in types) go.AddComponent(t);
-		return go;
-	}
-
-	static void Clip(GameObject go, string name, string evt = null)
-	{
-		var clip = new AnimationClip { name = name, length = 1f };
-		if (evt != null) clip.AddEvent(new AnimationEvent { time = 1f, functionName = evt });
-		(go.animation ?? go.AddComponent<Animation>()).AddClip(clip, name);
-	}
+	static GameObject N(string name, GameObject parent, params System.Type[] types) => parent.inScene ? Obj(name, parent, types) : Child(parent, name, types);
 
 	// Unset GameObject fields get placeholder children; "popup" sends OnClosed after its outro.
 	static void Wire(MonoBehaviour c)
@@ -75,8 +62,6 @@ public class GoalsPrizesStoreTests : HostTest
 	static string[] Kids(Transform t) => t.Cast<Transform>().Select(c => c.name).ToArray();
 
 	static int Shown() => GameObject.FindGameObjectsWithTag("Popup").Length;
-
-	static string Txt(GameObject go) => go.GetComponent<tk2dTextMesh>().committedText;
 
 	static GlobalObject Global()
 	{
@@ -179,10 +164,10 @@ public class GoalsPrizesStoreTests : HostTest
 		g.checkQueue(string.Empty);
 		g.checkQueue(string.Empty);
 		Assert.Equal(1, Shown());
-		Assert.Equal("Flying Disc", Txt(g.popUpClone.GetComponent<FirstPrizePopUp>().itemTitleTxt));
+		Assert.Equal("Flying Disc", ShownText(g.popUpClone.GetComponent<FirstPrizePopUp>().itemTitleTxt));
 		Host.Frames(160);
 		Assert.Equal(1, Shown());
-		Assert.Equal("Score 25 Cupcake Bites", Txt(g.popUpClone.GetComponent<FastGoalPopUp>().goalText));
+		Assert.Equal("Score 25 Cupcake Bites", ShownText(g.popUpClone.GetComponent<FastGoalPopUp>().goalText));
 		Host.Frames(200);
 		gm.showPopUp("Cupcake1");
 		Assert.Empty(g.queueGoal);
@@ -208,12 +193,12 @@ public class GoalsPrizesStoreTests : HostTest
 		var maker = Scene<GoalMaker>(set: m => m.row = row.gameObject);
 		Host.Frame();
 		var items = maker.GetComponentsInChildren<GoalItem>();
-		Assert.Equal(g.goalsKeys.Select(k => g.goalsMessages[k]), items.Select(i => Txt(i.GoalText)));
+		Assert.Equal(g.goalsKeys.Select(k => g.goalsMessages[k]), items.Select(i => ShownText(i.GoalText)));
 		Assert.Equal(new[] { 1 }, Enumerable.Range(0, items.Length).Where(i => items[i].GoalCompleted.renderer.enabled));
 		Assert.Equal(0.5f, items[1].GoalTitleText.GetComponent<tk2dTextMesh>().committedColor.a);
 		Assert.Null(items[1].collider);
-		items.First(i => Txt(i.GoalText) == g.goalsMessages["CDBCandy"]).SendMessage("ButtonFunc");
-		Assert.Equal(g.goalsMessages["CDBCandy"] + "\nBox Bonus! 10 Bites!", Txt(Object.FindObjectOfType<GoalPopUp>().messageObject));
+		items.First(i => ShownText(i.GoalText) == g.goalsMessages["CDBCandy"]).SendMessage("ButtonFunc");
+		Assert.Equal(g.goalsMessages["CDBCandy"] + "\nBox Bonus! 10 Bites!", ShownText(Object.FindObjectOfType<GoalPopUp>().messageObject));
 		Object.Destroy(maker.gameObject);
 		Host.Frame();
 		Assert.Equal(0, GlobalObject.goalsKeyCount);
@@ -253,7 +238,7 @@ public class GoalsPrizesStoreTests : HostTest
 		Assert.Equal(box.thumbParent.transform, thumb.transform.parent);
 		Assert.Equal(20f, thumb.transform.localScale.x, 3);
 		Assert.False(box.lockPic.renderer.enabled);
-		Assert.Equal(new[] { "Binoculars", "20", "3", "Unlocked" }, new[] { box.titleText, box.collectedText, box.droppedText, box.unlocked }.Select(Txt));
+		Assert.Equal(new[] { "Binoculars", "20", "3", "Unlocked" }, new[] { box.titleText, box.collectedText, box.droppedText, box.unlocked }.Select(ShownText));
 		Assert.Equal(2, box.starBar.GetComponent<StarBar>().stars.Count(s => s.activeSelf));
 		float z = thumb.transform.eulerAngles.z;
 		Host.Frame();
@@ -276,7 +261,7 @@ public class GoalsPrizesStoreTests : HostTest
 		Host.Frame();
 		var box = Object.FindObjectOfType<PrizeBoxController>();
 		Assert.True(box.lockPic.renderer.enabled);
-		Assert.Equal("Unlocked at\n Level " + drawCase * 3, Txt(box.unlocked));
+		Assert.Equal("Unlocked at\n Level " + drawCase * 3, ShownText(box.unlocked));
 	}
 
 	// G11: groups, scrolling (taps wait), items open StoreBox, cancel buys nothing, offer, close
@@ -301,7 +286,7 @@ public class GoalsPrizesStoreTests : HostTest
 		item.SendMessage("ChooseItem");
 		Host.Frame();
 		var box = Object.FindObjectOfType<StoreBoxController>();
-		Assert.Equal(new[] { "Cupcake Bites Table", "$0.99", "+ 300 Cupcake Bites FREE" }, new[] { box.titleBar, box.messagePrice, box.messagePurchase3 }.Select(Txt));
+		Assert.Equal(new[] { "Cupcake Bites Table", "$0.99", "+ 300 Cupcake Bites FREE" }, new[] { box.titleBar, box.messagePrice, box.messagePurchase3 }.Select(ShownText));
 		Assert.Equal(box.popup.transform, GameObject.Find("Thumb(Clone)").transform.parent);
 		box.onClickClose();
 		Host.Frames(40);
@@ -332,7 +317,7 @@ public class GoalsPrizesStoreTests : HostTest
 		item.SendMessage("ChooseItem");
 		Host.Frame();
 		var box = Object.FindObjectOfType<StoreBoxController>();
-		Assert.Equal("$1.49", Txt(box.messagePrice));
+		Assert.Equal("$1.49", ShownText(box.messagePrice));
 		box.onClickOK();
 		Host.Frames(40);
 		Assert.Equal(paid ? 1 : 0, PlayerPrefs.GetInt(Table2));
@@ -358,7 +343,7 @@ public class GoalsPrizesStoreTests : HostTest
 		string[] types = { "bank", "purchase", "reset", "rate" };
 		Assert.Equal(types.Select(t => type == "" || t == type), new[] { box.titleBank, box.titlePurchase, box.titleReset, box.titleRate }.Select(t => (bool)t));
 		Assert.Equal(type == "", (bool)box.buttonClose);
-		Assert.Equal(type == "bank", Txt(box.messageBank1) == "You only have 40");
+		Assert.Equal(type == "bank", ShownText(box.messageBank1) == "You only have 40");
 		box.SendMessage(button);
 		Host.Frames(40);
 		Assert.True(box == null);

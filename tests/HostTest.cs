@@ -35,4 +35,35 @@ public abstract class HostTest
 	}
 
 	protected static bool Logged(string text) { return Debug.messages.Any(m => m.Contains(text)); }
+
+	/// <summary>A scene object with these components, under <paramref name="parent"/> when one is given.</summary>
+	protected static GameObject Obj(string name, GameObject parent = null, params Type[] components)
+	{
+		var go = new GameObject(name);
+		if (parent != null) go.transform.parent = parent.transform;
+		foreach (Type t in components) go.AddComponent(t);
+		return go;
+	}
+
+	/// <summary>A child of a prefab (outside the scene) with these components.</summary>
+	protected static GameObject Child(GameObject parent, string name, params Type[] components)
+	{
+		GameObject go = Host.NewPrefab(name, parent);
+		foreach (Type t in components) go.AddComponent(t);
+		return go;
+	}
+
+	/// <summary>Adds a clip to the object's Animation (added if missing); <paramref name="evt"/>, if given, is sent at the clip's end.</summary>
+	protected static GameObject Clip(GameObject go, string name, string evt = null, float length = 1f)
+	{
+		var clip = new AnimationClip { name = name, length = length };
+		if (evt != null) clip.AddEvent(new AnimationEvent { time = length, functionName = evt });
+		(go.animation ?? go.AddComponent<Animation>()).AddClip(clip, name);
+		return go;
+	}
+
+	/// <summary>What a text object shows: its text mesh's text at the last Commit.</summary>
+	protected static string ShownText(GameObject text) { return text.GetComponent<tk2dTextMesh>().committedText; }
+
+	protected static int Pref(string key) { return PlayerPrefs.GetInt(key); }
 }

@@ -151,7 +151,7 @@ public class MendTests : HostTest
 		Host.NewPrefab("Thumb");
 		PlayerPrefs.SetString("thumbResource", "Thumb");
 		PlayerPrefs.SetInt("muteFX", 1);
-		GameObject popup = Make("Popup", g => g.AddComponent<Animation>().AddClip(new AnimationClip { name = "PopupOutro", length = 1f }, "PopupOutro"), typeof(AnimationController));
+		GameObject popup = Make("Popup", g => Clip(g, "PopupOutro"), typeof(AnimationController));
 		GameObject box = Make("StoreBox", g =>
 		{
 			var s = g.GetComponent<StoreBoxController>();

@@ -20,39 +20,16 @@ public class MenuBitesRewardsTests : HostTest, IDisposable
 	public MenuBitesRewardsTests() { Billing.paid = false; }
 	public void Dispose() { Billing.paid = false; }
 
-	static AnimationClip Clip(string name, string evt = null)
-	{
-		var c = new AnimationClip { name = name, length = 0.5f };
-		if (evt != null) c.AddEvent(new AnimationEvent { time = 0.5f, functionName = evt });
-		return c;
-	}
-
-	static GameObject Obj(string name, params Type[] types)
-	{
-		var g = new GameObject(name);
-		foreach (Type t in types) g.AddComponent(t);
-		return g;
-	}
-
-	static GameObject Child(GameObject parent, string name, params Type[] types)
-	{
-		GameObject g = Host.NewPrefab(name, parent);
-		foreach (Type t in types) g.AddComponent(t);
-		return g;
-	}
-
 	static GameObject Popup(GameObject parent)
 	{
 		GameObject p = Child(parent, "popup", typeof(Animation));
-		p.animation.AddClip(Clip("PopupIntro"), "PopupIntro");
-		p.animation.AddClip(Clip("PopupOutro"), "PopupOutro");
+		Clip(p, "PopupIntro", null, 0.5f);
+		Clip(p, "PopupOutro", null, 0.5f);
 		return p;
 	}
 
 	static GameObject Text(GameObject parent) { return Child(parent, "text", typeof(tk2dTextMesh), typeof(SetTextScript)); }
-	static string Txt(GameObject g) { return g.GetComponent<tk2dTextMesh>().committedText; }
 	static Texture Pic(GameObject table) { return table.renderer.material.GetTexture("_MainTex"); }
-	static int Pref(string key) { return PlayerPrefs.GetInt(key); }
 	static GameObject Global() { return Make("GlobalObject", g => g.tag = "GlobalObject", typeof(GlobalObject), typeof(GoalsManager), typeof(BiteTimeManager)); }
 
 	static MainMenuController Menu()
@@ -65,12 +42,12 @@ public class MenuBitesRewardsTests : HostTest, IDisposable
 		{
 			g.tag = "GameController";
 			m = g.GetComponent<MainMenuController>();
-			m.menuMusic = Obj("Music", typeof(AudioSource));
-			m.Table2 = Obj("Table2", typeof(MeshRenderer)); m.Table3 = Obj("Table3", typeof(MeshRenderer)); m.Table4 = Obj("Table4", typeof(MeshRenderer));
+			m.menuMusic = Obj("Music", null, typeof(AudioSource));
+			m.Table2 = Obj("Table2", null, typeof(MeshRenderer)); m.Table3 = Obj("Table3", null, typeof(MeshRenderer)); m.Table4 = Obj("Table4", null, typeof(MeshRenderer));
 			Texture[] t = Enumerable.Range(0, 6).Select(i => new Texture()).ToArray();
 			m.table2_on = t[0]; m.table2_off = t[1]; m.table3_on = t[2]; m.table3_off = t[3]; m.table4_on = t[4]; m.table4_off = t[5];
-			m.fadeOverlay = Obj("FadeOverlay", typeof(Animation), typeof(AnimationController), typeof(FadeOverlay));
-			m.fadeOverlay.animation.AddClip(Clip("FadeOutBlackOverlay", "DoneFadingOut"), "FadeOutBlackOverlay");
+			m.fadeOverlay = Obj("FadeOverlay", null, typeof(Animation), typeof(AnimationController), typeof(FadeOverlay));
+			Clip(m.fadeOverlay, "FadeOutBlackOverlay", "DoneFadingOut", 0.5f);
 			FadeOverlay f = m.fadeOverlay.GetComponent<FadeOverlay>();
 			f.fadeOutDoneTarget = g; f.fadeOutDoneFunction = "FadeComplete";
 		}, typeof(MainMenuController));
@@ -227,8 +204,8 @@ public class MenuBitesRewardsTests : HostTest, IDisposable
 		BuyPrefab();
 		MainMenuController m = Menu();
 		BuyTableDialog d = OpenBuy(m);
-		Assert.Equal("Cupcake Bites Table", Txt(d.tableNameTxt));
-		Assert.Equal("for $2.99?", Txt(d.priceTxt));
+		Assert.Equal("Cupcake Bites Table", ShownText(d.tableNameTxt));
+		Assert.Equal("for $2.99?", ShownText(d.priceTxt));
 		Assert.True(d.popup.animation.IsPlaying("PopupIntro"));
 		d.SendMessage("onClickOK");
 		Host.Frame();
@@ -238,7 +215,7 @@ public class MenuBitesRewardsTests : HostTest, IDisposable
 		PlayerPrefs.SetString(T2 + ".Price", "$0.99");
 		Billing.paid = true;
 		d = OpenBuy(m);
-		Assert.Equal("for $0.99?", Txt(d.priceTxt));
+		Assert.Equal("for $0.99?", ShownText(d.priceTxt));
 		AudioSource redeem = d.GetComponent<RedeemSound>().sounds[0].audio;
 		d.SendMessage("onClickOK");
 		Assert.Equal(1, Pref(T2));
@@ -272,8 +249,8 @@ public class MenuBitesRewardsTests : HostTest, IDisposable
 		Menu();
 		PressBack();
 		QuitGameDialog q = Assert.Single(GameObject.FindGameObjectsWithTag("Dialog")).GetComponent<QuitGameDialog>();
-		Assert.Equal("Do you Really\nwant to\nExit the Game?", Txt(q.message));
-		Assert.Equal("Exit Game", Txt(q.tittle));
+		Assert.Equal("Do you Really\nwant to\nExit the Game?", ShownText(q.message));
+		Assert.Equal("Exit Game", ShownText(q.tittle));
 		Assert.False(Application.quitRequested);
 		q.SendMessage("onClickOK");
 		Assert.True(Application.quitRequested);
@@ -352,7 +329,7 @@ public class MenuBitesRewardsTests : HostTest, IDisposable
 		int bites = Pref(O);
 		DailyRewardPopUp p = Launch(25);
 		Assert.Equal(new[] { 0, 1, 2, 3 }, Icons(p));
-		Assert.Equal(new[] { "2", "2", "2", "2" }, new[] { p.day1Counter, p.day2Counter, p.day3Counter, p.day4Counter }.Select(Txt));
+		Assert.Equal(new[] { "2", "2", "2", "2" }, new[] { p.day1Counter, p.day2Counter, p.day3Counter, p.day4Counter }.Select(ShownText));
 		Assert.Equal(bites + 2, Pref(O));
 		m.SendMessage("onClickPlay");
 		Host.Frames(30);

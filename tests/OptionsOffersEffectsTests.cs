@@ -10,23 +10,13 @@ public class OptionsOffersEffectsTests : HostTest, IDisposable
 {
 	public void Dispose() { GlobalObject.Api = GlobalObject.AndroidAPIType.Google; GlobalObject.whereAmI = null; }
 
-	static GameObject Obj(string name, GameObject parent = null, params Type[] types) { return Add(new GameObject(name), parent, types); }
-	static GameObject Add(GameObject go, GameObject parent, params Type[] types)
-	{
-		if (parent != null) go.transform.parent = parent.transform;
-		foreach (Type t in types) go.AddComponent(t);
-		return go;
-	}
 	static GameObject R() { return Obj("Art", null, typeof(Renderer)); }
-	static GameObject Text(GameObject go) { return Add(go, null, typeof(tk2dTextMesh), typeof(SetTextScript)); }
-	static string Shown(GameObject text) { return text.GetComponent<tk2dTextMesh>().committedText; }
-	static int Pref(string key) { return PlayerPrefs.GetInt(key); }
+	static GameObject Text(GameObject go) { go.AddComponent<tk2dTextMesh>(); go.AddComponent<SetTextScript>(); return go; }
 	static void Set(string key, int value) { PlayerPrefs.SetInt(key, value); }
 	static void Send(Component c, params string[] messages) { foreach (string m in messages) c.SendMessage(m); }
 	static GameObject Clips(GameObject go, params string[] names)
 	{
-		var a = go.AddComponent<Animation>();
-		foreach (string n in names) a.AddClip(new AnimationClip { name = n, length = 1f }, n);
+		foreach (string n in names) Clip(go, n);
 		return go;
 	}
 	static void Levels(params string[] names) { foreach (string n in names) Host.RegisterLevel(n, () => { }); }
@@ -172,13 +162,13 @@ public class OptionsOffersEffectsTests : HostTest, IDisposable
 		LevelStatsController s = Stats();
 		s.SendMessage("Level", "5");
 		s.SendMessage("Score", "120");
-		Assert.Equal("Level 5 Completed/Score: 120", Shown(s.levelText) + "/" + Shown(s.scoreText));
+		Assert.Equal("Level 5 Completed/Score: 120", ShownText(s.levelText) + "/" + ShownText(s.scoreText));
 		Assert.True(s.leveUpSound.audio.isPlaying && !s.exit.collider.enabled);
 		Assert.Equal(4, Pref("CDB-PrizeCoin"));
 		Host.Frames(92); Assert.True(s.exit.collider.enabled);
 		s.SendMessage("ShowStore"); Host.Frames(32);
 		Assert.True(s.popup.animation.IsPlaying("PopupOutro") && !global.nextLevelCommingSoon);
-		Assert.Equal(global.goalsMessages["Original1"], Shown(global.popUpClone.GetComponent<FastGoalPopUp>().goalText));
+		Assert.Equal(global.goalsMessages["Original1"], ShownText(global.popUpClone.GetComponent<FastGoalPopUp>().goalText));
 		Host.Frames(35); Assert.Equal("StoreMenu", Application.loadedLevelName);
 		Assert.False(Logged("Error"));
 	}
@@ -277,7 +267,7 @@ public class OptionsOffersEffectsTests : HostTest, IDisposable
 	{
 		GoalPopUp p = Scene<GoalPopUp>(g => g.messageObject = Text(Obj("Msg", Clips(g.gameObject, "PopupOutro"))));
 		p.SendMessage("GoalInfo", "Goal");
-		Assert.Equal("Goal", Shown(p.messageObject));
+		Assert.Equal("Goal", ShownText(p.messageObject));
 		p.SendMessage("Close"); Host.Frame();
 		Assert.True(p.animation.IsPlaying("PopupOutro"));
 		Host.Frames(31); Assert.False(p);

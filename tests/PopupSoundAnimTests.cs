@@ -17,20 +17,13 @@ public class PopupSoundAnimTests : HostTest
 		void Stop() { log.Add("Stop"); }
 	}
 
-	static void Clip(GameObject go, string name, string evt = null)
-	{
-		var clip = new AnimationClip { name = name, length = 0.2f };
-		if (evt != null) clip.AddEvent(new AnimationEvent { time = 0.2f, functionName = evt });
-		(go.GetComponent<Animation>() ?? go.AddComponent<Animation>()).AddClip(clip, name);
-	}
-
 	static GameObject Overlay(GameObject go)
 	{
 		go.tag = "FadeOverlay";
 		go.AddComponent<Renderer>().enabled = false;
 		go.AddComponent<FadeOverlay>(); go.AddComponent<AnimationController>();
-		Clip(go, "FadeOutBlackOverlay", "DoneFadingOut");
-		Clip(go, "FadeInBlackOverlay", "DoneFadingIn");
+		Clip(go, "FadeOutBlackOverlay", "DoneFadingOut", 0.2f);
+		Clip(go, "FadeInBlackOverlay", "DoneFadingIn", 0.2f);
 		return go;
 	}
 
@@ -106,7 +99,7 @@ public class PopupSoundAnimTests : HostTest
 		Rec rec = MakeRec("Rec");
 		var menu = Make("Menu", g => g.SetActive(false));
 		Action<GameObject, string> closer = (g, arg) => { var c = g.AddComponent<ClosePopup>(); c.onClosedTarget = rec.gameObject; c.onClosedFunction = "Done"; c.onClosedArgument = arg; };
-		var byAnim = Make("A", g => { closer(g, "a"); Clip(g, "PopupOutro", "AnimComplete"); });
+		var byAnim = Make("A", g => { closer(g, "a"); Clip(g, "PopupOutro", "AnimComplete", 0.2f); });
 		var atOnce = Make("B", g => { closer(g, ""); g.GetComponent<ClosePopup>().closeAnim = ""; });
 		atOnce.SendMessage("SetLastSceneObject", menu);
 		byAnim.SendMessage("Close"); atOnce.SendMessage("Close");
@@ -124,7 +117,7 @@ public class PopupSoundAnimTests : HostTest
 		{
 			g.AddComponent<tk2dSprite>(); g.AddComponent<AnimatedSpriteColor>(); g.AddComponent<AnimationController>();
 			g.AddComponent<TransitionController>().fadeOverlay = g;
-			Clip(g, "FadeInBlackOverlay", "FadeInDone"); Clip(g, "FadeOutBlackOverlay", "FadeOutDone");
+			Clip(g, "FadeInBlackOverlay", "FadeInDone", 0.2f); Clip(g, "FadeOutBlackOverlay", "FadeOutDone", 0.2f);
 		});
 	}
 
@@ -172,7 +165,7 @@ public class PopupSoundAnimTests : HostTest
 	public void U7_AnimationController()
 	{
 		var snd = Make("Snd", null, typeof(AudioSource));
-		var go = Make("Anim", g => { Clip(g, "A"); Clip(g, "B"); g.AddComponent<AnimationController>().animSound = snd; });
+		var go = Make("Anim", g => { Clip(g, "A", null, 0.2f); Clip(g, "B", null, 0.2f); g.AddComponent<AnimationController>().animSound = snd; });
 		Animation anim = go.animation;
 		Host.Frame();
 		go.SendMessage("PlayAnim", "A"); go.SendMessage("PlayAnimQueued", "B"); go.SendMessage("pauseAnim");
@@ -192,12 +185,12 @@ public class PopupSoundAnimTests : HostTest
 	[Fact] // U7: PlayAnimOnStart; PlayCharAnim speeds, Eat/Miss then idle, Yo then a sound
 	public void U7_PlayAnimOnStartAndPlayCharAnim()
 	{
-		var start = Make("S", g => { Clip(g, "A"); g.AddComponent<PlayAnimOnStart>().startAnim = "A"; });
+		var start = Make("S", g => { Clip(g, "A", null, 0.2f); g.AddComponent<PlayAnimOnStart>().startAnim = "A"; });
 		var snd = Make("Snd", null, typeof(AudioSource));
 		string[] names = { "idle", "Yo_Idle", "Eat", "Miss" };
 		var ch = Make("Char", g =>
 		{
-			foreach (string n in names) Clip(g, n);
+			foreach (string n in names) Clip(g, n, null, 0.2f);
 			g.AddComponent<PlayCharAnim>();
 			g.AddComponent<Part1::RandomSound>().sounds = new[] { snd };
 		});

@@ -25,7 +25,7 @@ public class TableTests : HostTest
 		GameObject array = Host.NewPrefab("NewBitesArray");
 		foreach (float x in new[] { -10f, 10f })
 		{
-			GameObject b = P("CDB-CherryBomb", array);
+			GameObject b = Child(array, "CDB-CherryBomb");
 			b.tag = "Bites";
 			b.transform.localPosition = new Vector3(x, 0, 0);
 			b.transform.eulerAngles = new Vector3(0, 0, x * 3);
@@ -35,24 +35,24 @@ public class TableTests : HostTest
 		coin.AddComponent<MeshRenderer>();
 		coin.AddComponent<SpinCoin>();
 		PrizeAction action = coin.AddComponent<PrizeAction>();
-		action.winSound = P("CoinWin", coin, typeof(AudioSource));
-		action.particalHelo = P("Halo", coin);
+		action.winSound = Child(coin, "CoinWin", typeof(AudioSource));
+		action.particalHelo = Child(coin, "Halo");
 
 		GameObject stats = Host.NewPrefab("LevelStats");
 		stats.AddComponent<Animation>();
 		LevelStatsController lc = stats.AddComponent<LevelStatsController>();
-		lc.levelText = P("LevelText", stats, Txt);
-		lc.scoreText = P("ScoreText", stats, Txt);
+		lc.levelText = Child(stats, "LevelText", Txt);
+		lc.scoreText = Child(stats, "ScoreText", Txt);
 		lc.popup = stats;
-		lc.exit = P("Exit", stats, typeof(BoxCollider));
-		lc.leveUpSound = P("LevelUp", stats, typeof(AudioSource));
+		lc.exit = Child(stats, "Exit", typeof(BoxCollider));
+		lc.leveUpSound = Child(stats, "LevelUp", typeof(AudioSource));
 
 		GameObject store = Host.NewPrefab("StorePopUp");
-		Animation anim = store.AddComponent<Animation>();
-		foreach (string c in new[] { "PopupIntro", "PopupOutro" }) anim.AddClip(new AnimationClip { name = c, length = 1 }, c);
+		Clip(store, "PopupIntro");
+		Clip(store, "PopupOutro");
 		StorePopUp sp = store.AddComponent<StorePopUp>();
-		sp.imageText = P("Text", store, Txt);
-		sp.image = P("Image", store, typeof(tk2dSpriteCollectionData), typeof(tk2dSprite), typeof(ShowImageScript));
+		sp.imageText = Child(store, "Text", Txt);
+		sp.image = Child(store, "Image", typeof(tk2dSpriteCollectionData), typeof(tk2dSprite), typeof(ShowImageScript));
 		var names = sp.image.GetComponent<tk2dSpriteCollectionData>();
 		names.spriteNames.AddRange(new[] { "CDB_Bite_Org_Off", "Cherry_Bomb_Off", "Raise_Walls_Off" });
 		sp.image.GetComponent<tk2dSprite>().Collection = names;
@@ -72,39 +72,23 @@ public class TableTests : HostTest
 		return p;
 	}
 
-	static GameObject P(string name, GameObject parent, params Type[] types)
-	{
-		GameObject go = Host.NewPrefab(name, parent);
-		foreach (Type t in types) go.AddComponent(t);
-		return go;
-	}
-
-	static GameObject N(string name, GameObject parent, params Type[] types)
-	{
-		GameObject go = new GameObject(name);
-		if (parent) go.transform.parent = parent.transform;
-		foreach (Type t in types) go.AddComponent(t);
-		return go;
-	}
 
 	static void Build()
 	{
-		N("Camera", null, typeof(Camera)).camera.orthographicSize = 400;
-		N("BitesParent", null).tag = "BitesParent";
-		ScrollPanel panel = N("Selector", null, typeof(ScrollPanel)).GetComponent<ScrollPanel>();
-		panel.ScrollablePanel = N("Items", null);
+		Obj("Camera", null, typeof(Camera)).camera.orthographicSize = 400;
+		Obj("BitesParent", null).tag = "BitesParent";
+		ScrollPanel panel = Obj("Selector", null, typeof(ScrollPanel)).GetComponent<ScrollPanel>();
+		panel.ScrollablePanel = Obj("Items", null);
 		panel.ScrollablePanel.transform.position = new Vector3(500, 0, 0);
 		panel.ScrollMax = 2000;
 		Item("CDB-Original", 0, panel.ScrollablePanel);
 		Item("CDB-Velvet", 100, panel.ScrollablePanel);
-		N(Score, null, typeof(BoxCollider), typeof(ScoreZoneScript)).GetComponent<ScoreZoneScript>().winSound = N("Win", null, typeof(AudioSource));
-		N(Fall, null, typeof(BoxCollider), typeof(SideFallZoneScript)).GetComponent<SideFallZoneScript>().lostSound = N("Lost", null, typeof(AudioSource));
-		N(Reset, null, typeof(BoxCollider), typeof(ResetZoneScript));
-		GameObject fade = N("Fade", null, typeof(MeshRenderer), typeof(Animation), typeof(AnimationController), typeof(FadeOverlay));
-		var clip = new AnimationClip { name = "FadeOutBlackOverlay", length = 1 };
-		clip.AddEvent(new AnimationEvent { time = 1, functionName = "DoneFadingOut" });
-		fade.animation.AddClip(clip, clip.name);
-		GameObject t = N("Table", null, typeof(TableScene), typeof(QueueManager), typeof(GameSaveData));
+		Obj(Score, null, typeof(BoxCollider), typeof(ScoreZoneScript)).GetComponent<ScoreZoneScript>().winSound = Obj("Win", null, typeof(AudioSource));
+		Obj(Fall, null, typeof(BoxCollider), typeof(SideFallZoneScript)).GetComponent<SideFallZoneScript>().lostSound = Obj("Lost", null, typeof(AudioSource));
+		Obj(Reset, null, typeof(BoxCollider), typeof(ResetZoneScript));
+		GameObject fade = Obj("Fade", null, typeof(MeshRenderer), typeof(Animation), typeof(AnimationController), typeof(FadeOverlay));
+		Clip(fade, "FadeOutBlackOverlay", "DoneFadingOut");
+		GameObject t = Obj("Table", null, typeof(TableScene), typeof(QueueManager), typeof(GameSaveData));
 		t.tag = "TableSceneController";
 		t.GetComponent<GameSaveData>().filePath = "OriginalSaveData.xml";
 		FadeOverlay f = fade.GetComponent<FadeOverlay>();
@@ -113,23 +97,23 @@ public class TableTests : HostTest
 		TableScene ts = t.GetComponent<TableScene>();
 		ts.fadeOverlay = fade;
 		ts.scrollPanel = panel;
-		ts.dropPoint = N("DropPoint", null).transform;
+		ts.dropPoint = Obj("DropPoint", null).transform;
 		ts.dropPoint.position = new Vector3(0, 300, -1000);
 	}
 
 	static void Item(string bite, float x, GameObject items)
 	{
-		GameObject go = N(bite + "Item", items, typeof(ScrollItem));
+		GameObject go = Obj(bite + "Item", items, typeof(ScrollItem));
 		go.tag = "ScrollItemButton";
 		go.transform.localPosition = new Vector3(x - 500, 0, 0);
 		ScrollItem s = go.GetComponent<ScrollItem>();
 		s.biteName = bite;
-		System.Func<string, GameObject> r = n => N(n, go, typeof(MeshRenderer));
+		System.Func<string, GameObject> r = n => Obj(n, go, typeof(MeshRenderer));
 		s.offButton = r("Off");
 		s.onButton = r("On");
 		s.qtyBack = r("Back");
 		s.lockImage = r("Lock");
-		s.qtyText = N("Qty", go, Txt);
+		s.qtyText = Obj("Qty", go, Txt);
 	}
 
 	static void Load() { Application.LoadLevel("Table-Default"); Host.Frame(); }

@@ -138,6 +138,22 @@ public class InputDragScrollTests : HostTest
 		Assert.Equal("MouseEnter,MouseDown,MouseUp", b.Seen);
 	}
 
+	// U1 rule: once a drag lets go, a press that hits nothing goes on to the consolidator's next recipient again.
+	[Fact]
+	public void DragReleaseFreesTheConsolidator()
+	{
+		Rec fallback = R<Rec>(Make("Fallback", null, typeof(Rec)));
+		Router(fallback.gameObject);
+		GameObject puck = Box("Puck", 0, 0, 0, 100, typeof(DragObject));
+		At(10, 0, true);
+		At(40, 20, true);
+		At(40, 20, false);
+		At(300, 300, true);
+		At(300, 300, false);
+		Near(30, 20, puck.transform.position);
+		Assert.Equal("MouseDown,MouseUp", fallback.Seen);
+	}
+
 	// U1 rule: a destroyed capturer counts as null (Boo's ToBool on fake null), so moves and the release reach the object under the pointer.
 	[Fact]
 	public void DestroyedCapturerLetsGo()

@@ -346,6 +346,26 @@ public class MenuBitesRewardsTests : HostTest, IDisposable
 		Assert.Equal("Table-Default", Application.loadedLevelName);
 	}
 
+	// G5 rule: the days shown go round after day 26 (day 24 shows 24, 25, 26, 1 and grants day 24); after day 26 the round restarts.
+	[Fact]
+	public void DailyRewardsGoRoundAfterDay26()
+	{
+		RewardsPrefab();
+		PlayerPrefs.SetInt("1stplay", 1);
+		PlayerPrefs.SetInt("StartTimeSet", 1);
+		PlayerPrefs.SetInt("rewardsCount", 23);
+		DailyRewardPopUp p = Launch(25);
+		Assert.Equal(new[] { "3", "3", "3", "2" }, new[] { p.day1Counter, p.day2Counter, p.day3Counter, p.day4Counter }.Select(ShownText));
+		Assert.Equal(0, Icons(p).Last());
+		Assert.Equal(3, Pref("CDB-PrizeCoin"));
+		UnityEngine.Object.Destroy(p.gameObject);
+		Host.Frame();
+		PlayerPrefs.SetInt("StartTimeSet", 1);
+		PlayerPrefs.SetInt("rewardsCount", 26);
+		Assert.NotNull(Launch(25));
+		Assert.Equal(new[] { 1, 2 }, new[] { Pref("rewardsCount"), Pref("rewards22DayCount") });
+	}
+
 	// G5 rule: no reward within a day of the start time; after two days one still comes.
 	[Theory]
 	[InlineData(23, false)]

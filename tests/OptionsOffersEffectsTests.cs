@@ -250,6 +250,34 @@ public class OptionsOffersEffectsTests : HostTest, IDisposable
 		Assert.Equal(Enumerable.Range(0, 5).Select(i => i < shown), bar.stars.Select(s => s.activeSelf));
 	}
 
+	[Fact] // G20/G21/G22 rules: stars lit, colour kept, toggle both ways, no step down gets through, tutorial gone
+	public void EffectsGiveTheRightResult()
+	{
+		StarBar bar = Scene<StarBar>(b => b.stars = Enumerable.Range(0, 5).Select(i => Obj("*", b.gameObject)).ToArray());
+		Func<string> lit = () => string.Concat(bar.stars.Select(s => s.activeSelf ? "*" : "-"));
+		bar.ShowStars(3); Assert.Equal("***--", lit());
+		bar.onlyShowLastStar = true;
+		bar.SetPercent(0.46f); Assert.Equal("-*---", lit());
+		bar.SetPercent(1f); Assert.Equal("----*", lit());
+		Color blue = new Color(0, 0, 1);
+		tk2dSprite anim = Scene<tk2dSprite>(s => { }, typeof(AnimatedSpriteColor));
+		anim.SendMessage("SetColor", blue); Host.Frame();
+		Assert.Equal(blue, anim.color);
+		tk2dAnimatedSprite play = Scene<tk2dAnimatedSprite>(p => { }, typeof(ToggleAnimationScript));
+		play.SendMessage("toggleAnimation"); Assert.True(play.Paused);
+		play.SendMessage("toggleAnimation"); Assert.False(play.Paused);
+		Transform list = Scene<DontScrollDown>(d => d.transform.position = new Vector3(0, 130, 0)).transform;
+		Host.Frame();
+		for (int i = 0; i < 3; i++)
+		{
+			list.position -= new Vector3(0, 20, 0);
+			Host.Frame(); Assert.Equal(130f, list.position.y);
+		}
+		GameObject tut = Scene<ShakeTableTut>(t => Clips(t.gameObject, "PopupIntro", "PopupOutro")).gameObject;
+		Host.Frame(); tut.SendMessage("ClickOK");
+		Host.Frames(31); Assert.False(tut);
+	}
+
 	[Fact] // G20: ActionButton hidden, shown, on/off
 	public void ActionButtonArt()
 	{

@@ -29,7 +29,7 @@ public class PopupSoundAnimTests : HostTest
 
 	static Rec MakeRec(string name, string tag = "Untagged") { return Make(name, g => g.tag = tag, typeof(Rec)).GetComponent<Rec>(); }
 
-	[Fact] // U4: ShowPopup at once (z -20, name first); makes the overlay (z -100); needs popup or name
+	[Fact] // U4: ShowPopup at once (z -20, name first); makes the overlay (z -100) and the pop-up comes after its fade; needs popup or name
 	public void U4_ShowPopupAtOnceOrMakingOverlay()
 	{
 		GameObject other = Host.NewPrefab("Other"), ask = Host.NewPrefab("P/Ask");
@@ -44,11 +44,12 @@ public class PopupSoundAnimTests : HostTest
 		m.SendMessage("ShowPopup");
 		GameObject made = GameObject.FindWithTag("FadeOverlay");
 		Assert.True(made.renderer.enabled && made.transform.position.z == -100f);
-		Host.Frame();
+		Host.Frame(0.25f);
+		Assert.Equal(3, GameObject.FindGameObjectsWithTag("Popup").Length);
 		m.popup = null; m.prefabByName = "";
 		m.SendMessage("ShowPopup");
-		Assert.False(made.animation.isPlaying);
-		Assert.Equal(2, GameObject.FindGameObjectsWithTag("Popup").Length);
+		Assert.False(made.animation.IsPlaying("FadeOutBlackOverlay"));
+		Assert.Equal(3, GameObject.FindGameObjectsWithTag("Popup").Length);
 	}
 
 	[Fact] // U4: ShowPopup behind the fade (tags, stack), ClosePopup by fade; FadeOverlay's callbacks

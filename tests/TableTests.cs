@@ -163,6 +163,7 @@ public class TableTests : HostTest
 		PlayerPrefs.SetInt("CDB-Original", 2);
 		Load();
 		Click(360, 400);
+		Host.Frame();
 		GameObject bite = GameObject.Find("CDB-Original");
 		Assert.Equal(1, PlayerPrefs.GetInt("CDB-Original"));
 		Assert.Equal("BitesParent", bite.transform.parent.name);
@@ -206,6 +207,19 @@ public class TableTests : HostTest
 		Assert.Equal(count, PlayerPrefs.GetInt(key));
 		Assert.Equal(zone == Score ? 1 : 0, PlayerPrefs.GetInt("GlobalScore"));
 		Assert.Equal(piece == "CDB-CherryBomb" && zone != Reset, GameObject.Find("CDB-CherryBombFX(Clone)") != null);
+	}
+
+	// Rule: the score windows' goals follow the score a bite makes, not the bites in stock.
+	[Fact]
+	public void ScoreGoalsFollowTheScore()
+	{
+		PlayerPrefs.SetInt("CDB-Original", 50);
+		Load();
+		Hit(Place("CDB-Original"), Score);
+		Assert.Equal(100, PlayerPrefs.GetInt("1point"));
+		PlayerPrefs.SetInt("GlobalScore", 99);
+		Hit(Place("CDB-Original"), Score);
+		Assert.Equal(100, PlayerPrefs.GetInt("100point"));
 	}
 
 	// Rule: with none of the active bite left, a tap drops nothing.
@@ -268,6 +282,19 @@ public class TableTests : HostTest
 		Assert.Empty(GameObject.FindWithTag("TableSceneController").GetComponent<QueueManager>().queue);
 	}
 
+	// Rule: a second coin scored during a reveal is revealed once more, not twice.
+	[Fact]
+	public void EachScoredCoinIsRevealedOnce()
+	{
+		PlayerPrefs.SetInt("CurrentLevel", 2);
+		Load();
+		Hit(Place("CDB-PrizeCoin"), Score);
+		Host.Frames(20);
+		Hit(Place("CDB-PrizeCoin"), Score);
+		Host.Frames(400);
+		Assert.Equal(2, PlayerPrefs.GetInt("DropsPrize-YoYo"));
+	}
+
 	// G17: with no save the default table is laid; pause saves it; DeleteXML removes it.
 	[Fact]
 	public void G17_DefaultTableSavedOnPauseAndDeleted()
@@ -296,6 +323,25 @@ public class TableTests : HostTest
 		Assert.Equal(before, Pieces());
 	}
 
+	// Rule: an empty save loads nothing; an unknown piece is skipped with a message and the rest load.
+	[Fact]
+	public void LoadSkipsEmptySaveAndUnknownPieces()
+	{
+		File.WriteAllText(SaveFile, "");
+		Load();
+		Assert.False(Logged("Exception"));
+		Assert.Empty(GameObject.FindGameObjectsWithTag("Bites"));
+		Application.LoadLevel("PrizesMenu");
+		Host.Frame();
+		File.Delete(SaveFile);
+		Load();
+		GameObject.FindGameObjectsWithTag("Bites")[0].name = "Gone";
+		Application.LoadLevel("PrizesMenu");
+		Load();
+		Assert.True(Logged("Prefab: Gone doesn't exist"));
+		Assert.Equal("CDB-CherryBomb", GameObject.FindGameObjectsWithTag("Bites").Single().name);
+	}
+
 	// G18: counts, locks, onClickProduct, the centred bite made active and dropped, StorePopUp when empty.
 	[Fact]
 	public void G18_SelectorCountsChoosesAndOffersStore()
@@ -318,6 +364,19 @@ public class TableTests : HostTest
 		Assert.Null(GameObject.Find("StorePopUp"));
 		Drag(-100);
 		Assert.Equal("Cookie Dough Bites?", Text(GameObject.Find("StorePopUp").GetComponent<StorePopUp>().imageText));
+	}
+
+	// Rule: a swipe of the selector chooses a bite and drops none.
+	[Fact]
+	public void SwipeOfTheSelectorDropsNothing()
+	{
+		PlayerPrefs.SetInt("CDB-Original", 3);
+		PlayerPrefs.SetInt("CDB-Velvet", 2);
+		Load();
+		Drag(100);
+		Assert.Equal("CDB-Velvet", Active());
+		Assert.Equal(3, PlayerPrefs.GetInt("CDB-Original"));
+		Assert.Equal(2, PlayerPrefs.GetInt("CDB-Velvet"));
 	}
 
 	// Rule: the selector makes active only the bite that comes to rest within 40 of the centre.

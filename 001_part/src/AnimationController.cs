@@ -19,7 +19,7 @@ public class AnimationController : MonoBehaviour
 	{
 	}
 
-	public virtual void Start()
+	public virtual void Awake()
 	{
 		this.anim = (this.GetComponent(typeof(Animation)) as Animation);
 		this.muteFX = PlayerPrefs.GetInt("muteFX");

@@ -71,6 +71,7 @@ public class MouseProjector : MonoBehaviour
 							lastProjector.captureArray.Pop();
 							lastProjector.lastObjectArray.Pop();
 						}
+						MouseConsolidator.ReleaseMouse(lastProjector.gameObject);
 					}
 					break;
 				}

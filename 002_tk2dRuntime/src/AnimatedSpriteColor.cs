@@ -20,6 +20,7 @@ public class AnimatedSpriteColor : MonoBehaviour {
 	}
 	
 	void SetColor(Color color){
+		this.color = color;
 		tk2dSprite sprite = (tk2dSprite) GetComponent("tk2dSprite");
 		sprite.color = color;
 	}

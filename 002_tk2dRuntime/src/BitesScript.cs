@@ -53,7 +53,7 @@ public class BitesScript : MonoBehaviour {
 		PlayerPrefs.SetInt(biteName, drop);
 		GlobalObject gop = globalObject.GetComponent<GlobalObject>();
 		gop.TrackEvent("Bites-Scored", "Score-" + biteName);
-		gm.SetScoreGoal(drop);
+		gm.SetScoreGoal(PlayerPrefs.GetInt("GlobalScore") + scoreValue);
 		
 		// Parse the key ID into an enum to use switch statments
 		string id = biteName.Substring(4, biteName.Length-4);

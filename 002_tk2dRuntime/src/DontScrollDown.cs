@@ -28,7 +28,7 @@ public class DontScrollDown : MonoBehaviour
 			{
 				_transform.position = lastPosition;
 			}
-			lastPosition = pos;	
+			lastPosition = _transform.position;
 		}
 	}
 }

@@ -114,9 +114,8 @@ public class GameSaveData : MonoBehaviour {
 			if (this._data.ToString() != String.Empty)
 			{
 				this.myArray = (TableItemArray)GameStateXML.DeserializeObject(this._data, "TableItemArray");
+				ConvertData();
 			}
-			
-			ConvertData();
 		}else{
 			defaultTable();
 		}
@@ -158,7 +157,8 @@ public class GameSaveData : MonoBehaviour {
 			string	prefabName		= item.manage.prefabName;
 			
 			if(prefabName != null){
-				GameObject 	tableItemArray				= Instantiate(Resources.Load(prefabName),new Vector3(locX,locY,locZ), Quaternion.identity) as GameObject;
+				UnityEngine.Object prefab = Resources.Load(prefabName);
+				GameObject 	tableItemArray				= prefab != null ? Instantiate(prefab,new Vector3(locX,locY,locZ), Quaternion.identity) as GameObject : null;
 				
 				if(tableItemArray != null){
 					tableItemArray.transform.localEulerAngles	= new Vector3(rotX,rotY,rotZ);

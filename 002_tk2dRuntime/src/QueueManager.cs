@@ -37,7 +37,7 @@ public class QueueManager : MonoBehaviour
     public void addQueueMember(string prefabName)
     {
         queue.Enqueue(prefabName);
-        actions = queue.Count;
+        actions++;
     }
 
     public void removeQueueMember()

@@ -85,7 +85,7 @@ public class RewardsController : MonoBehaviour {
 				PlayerPrefs.SetInt("PopUpShown", 0);
 				PlayerPrefs.SetInt("StartTimeSet",0);
 
-				if(rewardsCount >= 26)
+				if(PlayerPrefs.GetInt("rewardsCount") >= 26)
 				{
 					rewards22DayCount = Mathf.Clamp( rewards22DayCount + 2, 0, 5);
 					PlayerPrefs.SetInt("rewards22DayCount", rewards22DayCount);
@@ -101,7 +101,7 @@ public class RewardsController : MonoBehaviour {
 
 				Debug.LogWarning(" HOURS less then 24 " + HOURS*48);
 
-				if(rewardsCount >= 26)
+				if(PlayerPrefs.GetInt("rewardsCount") >= 26)
 				{
 					rewards22DayCount = Mathf.Clamp( rewards22DayCount + 2, 0, 5);
 					PlayerPrefs.SetInt("rewards22DayCount", rewards22DayCount);
@@ -147,20 +147,27 @@ public class RewardsController : MonoBehaviour {
 		popupClone = (GameObject)Instantiate(Resources.Load("RewardsPopUp"));
 
 
-		popupClone.SendMessage("Day1",  DailyRewardList["Day" + rewardsCount].smallIcon);
-		popupClone.SendMessage("Day2",  DailyRewardList["Day" + (rewardsCount + 1)].smallIcon);
-		popupClone.SendMessage("Day3",  DailyRewardList["Day" + (rewardsCount+2)].smallIcon);
-		popupClone.SendMessage("Day4",  DailyRewardList["Day" + (rewardsCount+3)].smallIcon);
+		popupClone.SendMessage("Day1",  dailyReward(rewardsCount).smallIcon);
+		popupClone.SendMessage("Day2",  dailyReward(rewardsCount + 1).smallIcon);
+		popupClone.SendMessage("Day3",  dailyReward(rewardsCount + 2).smallIcon);
+		popupClone.SendMessage("Day4",  dailyReward(rewardsCount + 3).smallIcon);
 
-		popupClone.SendMessage("counterDay1",  DailyRewardList["Day" + rewardsCount].quantity);
-		popupClone.SendMessage("counterDay2",  DailyRewardList["Day" + (rewardsCount+1)].quantity);
-		popupClone.SendMessage("counterDay3",  DailyRewardList["Day" + (rewardsCount+2)].quantity);
-		popupClone.SendMessage("counterDay4",  DailyRewardList["Day" + (rewardsCount+3)].quantity);
+		popupClone.SendMessage("counterDay1",  dailyReward(rewardsCount).quantity);
+		popupClone.SendMessage("counterDay2",  dailyReward(rewardsCount + 1).quantity);
+		popupClone.SendMessage("counterDay3",  dailyReward(rewardsCount + 2).quantity);
+		popupClone.SendMessage("counterDay4",  dailyReward(rewardsCount + 3).quantity);
 
-		int tmpPrizeCounter = PlayerPrefs.GetInt(DailyRewardList["Day" + rewardsCount].productName);
-		int tmpTotPrize = tmpPrizeCounter + DailyRewardList["Day" + rewardsCount].quantity;
-		PlayerPrefs.SetInt(DailyRewardList["Day" + rewardsCount].productName,tmpTotPrize);
+		int tmpPrizeCounter = PlayerPrefs.GetInt(dailyReward(rewardsCount).productName);
+		int tmpTotPrize = tmpPrizeCounter + dailyReward(rewardsCount).quantity;
+		PlayerPrefs.SetInt(dailyReward(rewardsCount).productName,tmpTotPrize);
 		
+	}
+
+
+	// The days go round the 26-day list: after Day26 comes Day1
+	DailyReward dailyReward(int day)
+	{
+		return DailyRewardList["Day" + ((day - 1) % 26 + 1)];
 	}
 
 

@@ -12,6 +12,6 @@ public class ShakeTableTut : MonoBehaviour {
 	}
 	public void Close(){
 		animation.Play("PopupOutro");
-		Destroy(this, 1.0f);
+		Destroy(gameObject, 1.0f);
 	}
 }

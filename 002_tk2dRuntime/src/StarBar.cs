@@ -34,7 +34,7 @@ public class StarBar : MonoBehaviour {
 		int i = 0;
 		foreach (GameObject star in stars) {
 			if(!onlyShowLastStar) {
-				star.SetActiveRecursively(i < count ? true : false);
+				star.SetActiveRecursively(i <= count ? true : false);
 			}
 			else {
 				star.SetActiveRecursively(i == count ? true : false);
@@ -69,7 +69,7 @@ public class StarBar : MonoBehaviour {
                 star.SetActiveRecursively(i < starCount1 ? true : false);
 			}
 			else {
-                star.SetActiveRecursively(i == starCount1 ? true : false);
+                star.SetActiveRecursively(i == starCount1 - 1 ? true : false);
 			}
 			i++;
         }

@@ -12,6 +12,7 @@ public class TableScene : MonoBehaviour
 	string activeBite;
 	string nextLevel;
 	bool isLevelStatsUp;
+	bool pressAtRest;
 	GameObject bitesParent;
 	GameSaveData gameSaveData;
 	GlobalObject global;
@@ -50,8 +51,19 @@ public class TableScene : MonoBehaviour
 		
 		wasScrolling = !isFixed;
 		
-		// A tap on the table drops one bite of the active type
-		if(Input.GetMouseButtonDown(0) && !wasScrolling && !isLevelStatsUp)
+		// A tap on the table drops one bite of the active type: a press and its release
+		// during which the selector stayed at rest (a swipe of the selector drops nothing)
+		if(Input.GetMouseButtonDown(0))
+		{
+			pressAtRest = true;
+		}
+		
+		if(wasScrolling)
+		{
+			pressAtRest = false;
+		}
+		
+		if(Input.GetMouseButtonUp(0) && pressAtRest && !isLevelStatsUp)
 		{
 			DropBite();
 		}

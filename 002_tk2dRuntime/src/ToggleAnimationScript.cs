@@ -4,8 +4,8 @@ public class ToggleAnimationScript : MonoBehaviour {
 
 	private void toggleAnimation() {
 		tk2dAnimatedSprite comp = (tk2dAnimatedSprite)(GetComponent ("tk2dAnimatedSprite"));
-		comp.Resume ();
-		comp.Pause ();
+		if (comp.Paused) comp.Resume ();
+		else comp.Pause ();
 	}
 	
 	private void pauseAnimation()

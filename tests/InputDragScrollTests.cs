@@ -7,12 +7,12 @@ public class InputDragScrollTests : HostTest
 {
 	public class Rec : MonoBehaviour
 	{
-		public bool capture;
+		public bool capture, pass;
 		public List<string> got = new List<string>();
 		public List<object> args = new List<object>();
 		public string Seen { get { return string.Join(",", got); } }
 		void Note(string n, object p) { got.Add(n); args.Add(p); }
-		void MouseDown(object p) { Note("MouseDown", p); if (capture) MouseProjector.CaptureMouse(gameObject); }
+		void MouseDown(object p) { Note("MouseDown", p); if (capture) MouseProjector.CaptureMouse(gameObject); if (pass) MouseConsolidator.DidNotHandleInput(); }
 		void MouseUp(object p) { Note("MouseUp", p); if (capture) MouseProjector.ReleaseMouse(gameObject); }
 		void MouseMove(object p) { Note("MouseMove", p); }
 		void MouseEnter(object p) { Note("MouseEnter", p); }
@@ -154,6 +154,18 @@ public class InputDragScrollTests : HostTest
 		Assert.Equal("MouseDown,MouseUp", fallback.Seen);
 	}
 
+	// U1 rule: a move stops at the object in front, as a press does.
+	[Fact]
+	public void MovesStopAtTheObjectInFront()
+	{
+		Router();
+		Rec front = R<Rec>(Box("Front", 0, 0, 0, 100, typeof(Rec))), back = R<Rec>(Box("Back", 0, 0, 5, 100, typeof(Rec)));
+		At(10, 0, false);
+		At(20, 0, false);
+		Assert.Equal("MouseEnter,MouseMove", front.Seen);
+		Assert.Empty(back.got);
+	}
+
 	// U1 rule: a destroyed capturer counts as null (Boo's ToBool on fake null), so moves and the release reach the object under the pointer.
 	[Fact]
 	public void DestroyedCapturerLetsGo()
@@ -216,6 +228,24 @@ public class InputDragScrollTests : HostTest
 		Assert.Equal("Grabbed,Dragged,Released", listener.Seen);
 		Assert.Equal("puck", listener.args[1]);
 		Assert.DoesNotContain("MouseDown", table.got);
+	}
+
+	// U2 rule: a pointer over nothing leaves the dragged object where it is; the release reaches it when another recipient comes first.
+	[Fact]
+	public void DragHoldsOverNothingAndLetsGoBehindAnotherRecipient()
+	{
+		Rec first = R<Rec>(Make("First", null, typeof(Rec)));
+		first.pass = true;
+		GameObject input = Router();
+		input.GetComponent<MouseConsolidator>().MouseRecipients = new[] { first.gameObject, input };
+		GameObject puck = Box("Puck", 0, 0, 0, 100, typeof(DragObject));
+		At(10, 0, true);
+		At(40, 20, true);
+		At(300, 300, true);
+		Near(30, 20, puck.transform.position);
+		At(300, 300, false);
+		Assert.False(R<DragObject>(puck).IsGrabbed());
+		Assert.Equal("MouseDown", first.Seen);
 	}
 
 	// U2 rule: lockX and lockY keep their axis still.

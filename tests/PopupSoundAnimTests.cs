@@ -52,12 +52,13 @@ public class PopupSoundAnimTests : HostTest
 		Assert.Equal(3, GameObject.FindGameObjectsWithTag("Popup").Length);
 	}
 
-	[Fact] // U4: ShowPopup behind the fade (tags, stack), ClosePopup by fade; FadeOverlay's callbacks
+	[Fact] // U4: ShowPopup behind the fade (tags, stack), ClosePopup by fade with its on-closed message; FadeOverlay's callbacks
 	public void U4_PopupBehindFadeClosedByFade()
 	{
 		GameObject ask = Host.NewPrefab("Ask");
-		ask.AddComponent<ClosePopup>().fullScreenTransition = true;
 		Rec rec = MakeRec("Rec");
+		var close = ask.AddComponent<ClosePopup>();
+		close.fullScreenTransition = true; close.onClosedTarget = rec.gameObject; close.onClosedFunction = "Done"; close.onClosedArgument = "shut";
 		var overlay = Make("Overlay", g => Overlay(g));
 		var f = overlay.GetComponent<FadeOverlay>();
 		f.fadeInDoneTarget = rec.gameObject; f.fadeInDoneFunction = "Done"; f.fadeInDoneArgument = "in";
@@ -81,7 +82,7 @@ public class PopupSoundAnimTests : HostTest
 		Assert.True(popup == null && menu.activeSelf && m.gameObject.activeSelf);
 		f.fadeInDoneRemove = true;
 		Host.Frame(0.25f);
-		Assert.True(overlay == null && rec.log.Count == 2);
+		Assert.True(overlay == null && rec.log.SequenceEqual(new[] { "Done in", "Done shut", "Done in" }));
 	}
 
 	[Fact] // U4 rule: the stack is LIFO; a null entry or empty stack re-enables nothing

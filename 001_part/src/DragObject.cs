@@ -55,7 +55,7 @@ public class DragObject : MonoBehaviour
   {
     RaycastHit raycastHit = new RaycastHit();
     Ray ray = this.cameraToProjectThru.ScreenPointToRay(screenPos);
-    return !Physics.Raycast(ray, out raycastHit, float.PositiveInfinity) ? new Vector3(0.0f, 0.0f, 0.0f) : raycastHit.point;
+    return !Physics.Raycast(ray, out raycastHit, float.PositiveInfinity) ? this.transform.position + this.dragOffset : raycastHit.point;
   }
 
   public virtual void MouseDown(Vector3[] @params)

@@ -59,7 +59,10 @@ public class MouseConsolidator : MonoBehaviour
         for (int index = 0; index < Extensions.get_length(this.MouseRecipients); ++index)
         {
             GameObject mouseRecipient = this.MouseRecipients[index];
-            mouseRecipient.SendMessage("MouseUp", pos, SendMessageOptions.DontRequireReceiver);
+            if (this.captureObject != null)
+                this.captureObject.SendMessage("MouseUp", pos, SendMessageOptions.DontRequireReceiver);
+            else
+                mouseRecipient.SendMessage("MouseUp", pos, SendMessageOptions.DontRequireReceiver);
             if (this.inputHandled || this.captureObject != null)
                 break;
         }

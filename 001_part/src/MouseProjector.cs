@@ -210,6 +210,7 @@ public class MouseProjector : MonoBehaviour
 				if (Physics.Raycast(r_, out hit_))
 				{
 					cParams_[1] = hit_.point;
+					this.inputHandled = true;
 					if (RuntimeServices.EqualityOperator(this.lastObjectArray[captureIndex], hit_.collider.gameObject) != true)
 					{
 						hit_.collider.gameObject.SendMessage("MouseEnter", cParams_, SendMessageOptions.DontRequireReceiver);

@@ -31,7 +31,7 @@ namespace UnityEngine
 	public static class Input
 	{
 		static readonly HashSet<int> buttons = new HashSet<int>(), lastButtons = new HashSet<int>();
-		static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), lastKeys = new HashSet<KeyCode>();
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static Touch[] touchList = new Touch[0];
 		public static Vector3 mousePosition { get; set; }
@@ -48,7 +48,7 @@ namespace UnityEngine
 		/// <summary>"Fire1" is the left mouse button, as in Unity's default input settings.</summary>
 		public static bool GetButtonDown(string buttonName) { return buttonName == "Fire1" && GetMouseButtonDown(0); }
 		public static bool GetButtonUp(string buttonName) { return buttonName == "Fire1" && GetMouseButtonUp(0); }
-		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
+		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key) && !lastKeys.Contains(key); }
 		public static float GetAxis(string axisName) { float v; return axes.TryGetValue(axisName, out v) ? v : 0f; }
 		public static int touchCount { get { return touchList.Length; } }
 		public static Touch GetTouch(int index) { return touchList[index]; }
@@ -56,10 +56,11 @@ namespace UnityEngine
 		internal static void EndFrame()
 		{
 			lastButtons.Clear(); lastButtons.UnionWith(buttons);
+			lastKeys.Clear(); lastKeys.UnionWith(keys);
 		}
 		internal static void Reset()
 		{
-			buttons.Clear(); lastButtons.Clear(); keys.Clear(); axes.Clear();
+			buttons.Clear(); lastButtons.Clear(); keys.Clear(); lastKeys.Clear(); axes.Clear();
 			touchList = new Touch[0]; mousePosition = Vector3.zero;
 		}
 	}

@@ -241,11 +241,23 @@ public class GoalsPrizesStoreTests : HostTest
 		Assert.Equal(new[] { "Binoculars", "20", "3", "Unlocked" }, new[] { box.titleText, box.collectedText, box.droppedText, box.unlocked }.Select(ShownText));
 		Assert.Equal(2, box.starBar.GetComponent<StarBar>().stars.Count(s => s.activeSelf));
 		float z = thumb.transform.eulerAngles.z;
-		Host.Frame();
-		Assert.NotEqual(z, thumb.transform.eulerAngles.z);
+		Host.Frames(2, 1f / 60);
+		Assert.Equal(z + 1.05f, thumb.transform.eulerAngles.z, 2);
 		box.onClickClose();
 		Host.Frames(40);
 		Assert.True(box == null && thumb == null && !menu.isDialogPresent);
+	}
+
+	// G10 rule: a panel with no items starts; let go below its raised lower limit, it comes back up to it
+	[Fact]
+	public void ScrollPanelWithNoItemsComesBackToItsLowerLimit()
+	{
+		var p = Scene<ScrollPanel>();
+		p.InitVertScrollPanel(100f, 3, 220f);
+		p.ScrollMax = 500;
+		Click(240, 300);
+		Host.Frames(60);
+		Assert.Equal(100f, p.ScrollablePanel.transform.position.y, 1);
 	}
 
 	// G10 rule: a locked prize names the level PrizeAction.showPrize first draws it at (case × 3)

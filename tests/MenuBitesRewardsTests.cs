@@ -346,7 +346,7 @@ public class MenuBitesRewardsTests : HostTest, IDisposable
 		Assert.Equal("Table-Default", Application.loadedLevelName);
 	}
 
-	// G5 rule: the days shown go round after day 26 (day 24 shows 24, 25, 26, 1 and grants day 24); after day 26 the round restarts.
+	// G5 rule: the days shown go round after day 26 (day 24 shows 24, 25, 26, 1 and grants day 24); after day 26 the round restarts, a day or two days on.
 	[Fact]
 	public void DailyRewardsGoRoundAfterDay26()
 	{
@@ -360,10 +360,14 @@ public class MenuBitesRewardsTests : HostTest, IDisposable
 		Assert.Equal(3, Pref("CDB-PrizeCoin"));
 		UnityEngine.Object.Destroy(p.gameObject);
 		Host.Frame();
-		PlayerPrefs.SetInt("StartTimeSet", 1);
-		PlayerPrefs.SetInt("rewardsCount", 26);
-		Assert.NotNull(Launch(25));
-		Assert.Equal(new[] { 1, 2 }, new[] { Pref("rewardsCount"), Pref("rewards22DayCount") });
+		foreach (int hours in new[] { 25, 49 })
+		{
+			PlayerPrefs.SetInt("StartTimeSet", 1);
+			PlayerPrefs.SetInt("rewardsCount", 26);
+			Assert.NotNull(Launch(hours));
+			Assert.Equal(1, Pref("rewardsCount"));
+		}
+		Assert.Equal(4, Pref("rewards22DayCount"));
 	}
 
 	// G5 rule: no reward within a day of the start time; after two days one still comes.

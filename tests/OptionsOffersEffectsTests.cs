@@ -189,6 +189,18 @@ public class OptionsOffersEffectsTests : HostTest, IDisposable
 		Assert.Equal(liked == 0, !s);
 	}
 
+	[Fact] // G16 rule: a held back key closes once, with one sound
+	public void LevelStatsClosesOnceOnAHeldBackKey()
+	{
+		Global();
+		LevelStatsController s = Stats();
+		GameObject click = Obj("Click", null, typeof(AudioSource));
+		s.GetComponent<Part2::RandomSound>().sounds = new[] { click };
+		Input.SetKey(KeyCode.Escape, true);
+		Host.Frames(3);
+		Assert.Single(click.audio.played);
+	}
+
 	[Fact] // G19: resource and text written to new folders
 	public void FileHelpers()
 	{

@@ -32,7 +32,7 @@ public class AnimateToLocation : MonoBehaviour
 
     public void endPosition(Vector3 passedLoc)
     {
-        startPoint = transform.localPosition;
+        startPoint = transform.position;
         startTime = Time.time;
 
         endPoint = passedLoc;

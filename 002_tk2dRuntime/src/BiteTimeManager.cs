@@ -42,7 +42,7 @@ public class BiteTimeManager : MonoBehaviour
 		reProcessSinceLast();
 
 biteCountRateSet = biteCountRate;
-biteCountMaxSet = biteCountMaxSet;
+biteCountMaxSet = biteCountMax;
 biteCountRateOnPauseSet = biteCountRateOnPause;
 		_BiteCountRate = biteCountRateSet;
 		_BiteCountMax = biteCountMaxSet;

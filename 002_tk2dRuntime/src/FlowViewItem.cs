@@ -25,8 +25,8 @@ public class FlowViewItem : MonoBehaviour
         Vector3 distFromCenter = transform.position - centerPoint;
         if (rotOnYAxis)
         {
-            float currentRotX = gameObject.transform.rotation.x;
-            float currentRotZ = gameObject.transform.rotation.z;
+            float currentRotX = gameObject.transform.eulerAngles.x;
+            float currentRotZ = gameObject.transform.eulerAngles.z;
             if (debugON)
             {
                 Debug.Log("distFromCenter = " + distFromCenter);

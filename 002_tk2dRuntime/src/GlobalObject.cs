@@ -95,6 +95,7 @@ public class GlobalObject : MonoBehaviour {
 	// number there times 3 (the draw goes up to CurrentLevel / 3).
 	public string prizeYoYoUnlocked = "0";
 	public string prizeFrisbeeUnlocked = "3";
+	public string prizeToyHornUnlocked = "12";
 	public string prizeFootballUnlocked = "6";
 	public string prizeBinocularsUnlocked = "27";
 	public string prizeGuitarUunlocked = "15";

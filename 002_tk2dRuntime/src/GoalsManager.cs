@@ -121,6 +121,7 @@ public class GoalsManager : MonoBehaviour {
                 submitAchievement("1point", 100);
                 submitAchievement("100point", 100);
                 submitAchievement("1000point", 100);
+                submitAchievement("10000point", 100);
                 submitAchievement("50000point", 100, 75);  
                 displayAchieve("Fifty Thousand Points!", 2);
             }
@@ -132,6 +133,7 @@ public class GoalsManager : MonoBehaviour {
                 submitAchievement("1point", 100);
                 submitAchievement("100point", 100);
                 submitAchievement("1000point", 100);
+                submitAchievement("10000point", 100);
                 submitAchievement("50000point", 100, 75);
                 submitAchievement("1000000point", 100, 75);
                 displayAchieve("Hundred ThousandPoints Points!", 2);

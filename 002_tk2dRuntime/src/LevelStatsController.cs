@@ -142,9 +142,7 @@ public class LevelStatsController : MonoBehaviour {
 
 	public void Update() {
 	
-	    // GetKey is true on every frame a key is held, so holding one of these keys calls OnClosed
-	    // each frame until the popup is gone.
-	    if(Input.GetKey(KeyCode.Home) || Input.GetKey(KeyCode.Escape) || Input.GetKey(KeyCode.Menu)){
+	    if(Input.GetKeyDown(KeyCode.Home) || Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown(KeyCode.Menu)){
 	        OnClosed();
 		}
 	  

@@ -58,9 +58,9 @@ public class MainMenuController : MonoBehaviour
 	{
 		
 	// Check for quit key - Back, Escape or the old Menu button
-		if (Input.GetKey(KeyCode.Home) ||
-        		Input.GetKey(KeyCode.Escape) ||
-        		Input.GetKey(KeyCode.Menu))
+		if (Input.GetKeyDown(KeyCode.Home) ||
+        		Input.GetKeyDown(KeyCode.Escape) ||
+        		Input.GetKeyDown(KeyCode.Menu))
 	   	{
 			
 			if(isDialogPresent && rewardsPopUp != null)
@@ -219,6 +219,7 @@ public class MainMenuController : MonoBehaviour
 	}
 	public void onClickPlaySnakeConcept()
 	{
+		if(isDialogPresent) return;
 		if((PlayerPrefs.GetInt("com.selterex.cdbcandydrop.table4")!=0) && isFixed)
 		{	
 			if(rewardsPopUp)

@@ -280,9 +280,9 @@ public class OptionsMenuController : MonoBehaviour
 	{
 		
 		// Check for quit key - Back, Escape or the old Menu button
-		if (Input.GetKey(KeyCode.Home) ||
-	        		Input.GetKey(KeyCode.Escape) ||
-	        		Input.GetKey(KeyCode.Menu))
+		if (Input.GetKeyDown(KeyCode.Home) ||
+	        		Input.GetKeyDown(KeyCode.Escape) ||
+	        		Input.GetKeyDown(KeyCode.Menu))
 		   {
 			ClickedClose();
 		}

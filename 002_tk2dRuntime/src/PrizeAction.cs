@@ -69,15 +69,15 @@ public class PrizeAction : MonoBehaviour {
             }
             if(coin)
             {
-                coin.transform.Rotate((0.1f / Time.deltaTime) * 2.0f, (0.1f / Time.deltaTime) * 1f, (0.1f / Time.deltaTime) * 4f);
+                coin.transform.Rotate(180f * Time.deltaTime, 90f * Time.deltaTime, 360f * Time.deltaTime);
             }
         }
         if (show == true)
         {
             if (prizes) {
                 prizes.transform.Rotate(0f, 400f * Time.deltaTime, 0, Space.Self);
+                prizes.transform.Translate(-.8f   * Time.deltaTime,  -0.8f * Time.deltaTime, 0);
             }
-            prizes.transform.Translate(-.8f   * Time.deltaTime,  -0.8f * Time.deltaTime, 0);
         }
     }
 
@@ -202,7 +202,7 @@ public class PrizeAction : MonoBehaviour {
             if(prizeName == "Prize-Lizard" || prizeName == "Prize-PinkWatch" || prizeName == "Prize-GreenWatch" || prizeName == "Prize-ToyHorn"){
                 prizes.transform.rotation = new Quaternion(90, 90, 0, 0);
             }else{
-                prizes.transform.rotation = new Quaternion(0, 0, 0, 0);
+                prizes.transform.rotation = Quaternion.identity;
             }            
             
             

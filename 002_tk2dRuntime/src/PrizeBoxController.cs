@@ -50,12 +50,13 @@ public class PrizeBoxController : MonoBehaviour {
 		if (prizeThumb.name == "Prize-ToyHorn(Clone)") {
 			prizeThumb.transform.Rotate(-90,90, 90);
 			prizeThumb.transform.localScale = new Vector3(scale/1.5f, scale/1.5f, scale/1.5f);
-			levelUnlocked = g.prizeYoYoUnlocked;
+			levelUnlocked = g.prizeToyHornUnlocked;
 		} else if (prizeThumb.name == "Prize-YoYo(Clone)") {  
 			prizeThumb.transform.Rotate(-60, 90, 0);
 			prizeThumb.transform.localScale = new Vector3(scale/1.5f, scale/1.5f, scale/1.5f);
 			prizeThumb.transform.position = new Vector3(prizeThumb.transform.position.x, prizeThumb.transform.position.y + 10f, prizeThumb.transform.position.z);
 			unlocked.SendMessage("SetText","Unlocked");
+			levelUnlocked = g.prizeYoYoUnlocked;
 		} else if (prizeThumb.name == "Prize-Frisbee(Clone)") {  
 			prizeThumb.transform.Rotate(60, 90, 0);
 			prizeThumb.transform.localScale = new Vector3(scale/1.8f, scale/1.8f, scale/1.8f);

@@ -49,8 +49,8 @@ public class PrizesMenuController : MonoBehaviour {
             // Update is At Rest
             isAtRest = scrollPanel.IsPanelFixed();
         }
-        if (Input.GetKey(KeyCode.Home) || Input.GetKey(KeyCode.Escape)
-           || Input.GetKey(KeyCode.Menu))
+        if (Input.GetKeyDown(KeyCode.Home) || Input.GetKeyDown(KeyCode.Escape)
+           || Input.GetKeyDown(KeyCode.Menu))
         {
             GoToPrevScene();
         }

@@ -90,6 +90,7 @@ public class RewardsController : MonoBehaviour {
 					rewards22DayCount = Mathf.Clamp( rewards22DayCount + 2, 0, 5);
 					PlayerPrefs.SetInt("rewards22DayCount", rewards22DayCount);
 					PlayerPrefs.SetInt("1stplay",0);
+					PlayerPrefs.SetInt("rewardsCount", 0);
 				}
 
 				popUp();

@@ -104,7 +104,7 @@ public class ScrollPanel : MonoBehaviour
                         isDraggingPanel = false;
                         if (yOffset <= ScrollMin)
                         {
-                            PanelDeltaY = (yOffset + ScrollMin) / 5000;
+                            PanelDeltaY = (yOffset - ScrollMin) / 5000;
                         }
                         else if (yOffset >= ScrollMax)
                         {
@@ -114,7 +114,7 @@ public class ScrollPanel : MonoBehaviour
 
                     if (!isDraggingPanel)
                     {
-                        if (yOffset < -ScrollMin)
+                        if (yOffset < ScrollMin)
                         {
                             if (PanelDeltaY >= 0)
                             {
@@ -122,7 +122,7 @@ public class ScrollPanel : MonoBehaviour
                             }
                             else
                             {
-                                PanelDeltaY = (yOffset + ScrollMin - fuzz) / 5000;
+                                PanelDeltaY = (yOffset - ScrollMin - fuzz) / 5000;
                             }
 
                             ScrollablePanel.transform.position = new Vector3(xOffset, yOffset - PanelDeltaY * Screen.height, zOffset);
@@ -211,7 +211,7 @@ public class ScrollPanel : MonoBehaviour
                         isDraggingPanel = false;
                         if (xOffset <= ScrollMin)
                         {
-                            PanelDeltaX = (xOffset + ScrollMin) / 5000;
+                            PanelDeltaX = (xOffset - ScrollMin) / 5000;
                         }
                         else if (xOffset >= ScrollMax)
                         {
@@ -221,7 +221,7 @@ public class ScrollPanel : MonoBehaviour
 
                     if (!isDraggingPanel)
                     {
-                        if (xOffset < -ScrollMin)
+                        if (xOffset < ScrollMin)
                         {
                             if (PanelDeltaX >= 0)
                             {
@@ -229,7 +229,7 @@ public class ScrollPanel : MonoBehaviour
                             }
                             else
                             {
-                                PanelDeltaX = (xOffset + ScrollMin - fuzz) / 5000;
+                                PanelDeltaX = (xOffset - ScrollMin - fuzz) / 5000;
                             }
 
                             ScrollablePanel.transform.position = new Vector3(xOffset - PanelDeltaX * Screen.width, yOffset, zOffset);
@@ -416,7 +416,7 @@ public class ScrollPanel : MonoBehaviour
         float smallestScroll;
         if (VertScroll == true)
         {
-            smallestScroll = (Screen.height) / Rows;
+            smallestScroll = (float)Screen.height / Rows;
             if (ItemHeight > 0f)
             {
                 ScrollMax = ItemHeight * Rows;
@@ -436,7 +436,7 @@ public class ScrollPanel : MonoBehaviour
         }
         else
         {
-            smallestScroll = (Screen.width) / Cols;
+            smallestScroll = (float)Screen.width / Cols;
             if (ItemWidth > 0f)
             {
                 ScrollMax = ItemWidth * Cols;

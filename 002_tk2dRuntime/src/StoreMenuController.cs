@@ -229,7 +229,7 @@ public class StoreMenuController : MonoBehaviour {
 		}
 			
 		//Keyboard Shortcut (Android Back Button Support)
-		if(Input.GetKey(KeyCode.Home) || Input.GetKey(KeyCode.Escape) || Input.GetKey(KeyCode.Menu))
+		if(Input.GetKeyDown(KeyCode.Home) || Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown(KeyCode.Menu))
 		{
 			CloseStore();
 		}

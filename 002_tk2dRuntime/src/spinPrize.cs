@@ -8,6 +8,6 @@ public class spinPrize : MonoBehaviour {
 	
 	// Update is called once per frame
   public void Update() {
-         gameObject.transform.Rotate(0, 0, (0.01f / Time.deltaTime) * 3.5f);
+         gameObject.transform.Rotate(0, 0, 31.5f * Time.deltaTime);
   }
 }

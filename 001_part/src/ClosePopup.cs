@@ -68,14 +68,7 @@ public class ClosePopup : MonoBehaviour
         GameObject overlay = closePopup.getOverlay();
         if (overlay != null)
             overlay.SendMessage("FadeIn");
-        if (this.onClosedTarget != null && (Extensions.get_length(this.onClosedFunction) > 0))
-        {
-            if ((Extensions.get_length(this.onClosedArgument) > 0))
-                this.onClosedTarget.SendMessage(this.onClosedFunction, this.onClosedArgument, SendMessageOptions.DontRequireReceiver);
-            else
-                this.onClosedTarget.SendMessage(this.onClosedFunction, SendMessageOptions.DontRequireReceiver);
-        }
-        UnityEngine.Object.Destroy(this.gameObject);
+        this.AnimComplete();
         PopupManager.EnableLastObject();
     }
 

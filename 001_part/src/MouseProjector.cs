@@ -138,24 +138,22 @@ public class MouseProjector : MonoBehaviour
 		}
 		else
 		{
-			Vector3[] cParams_ = null;
 			lastProjector = this;
-			Ray r_ = new Ray();
-			RaycastHit hit_ = new RaycastHit();
-			r_ = this.cameraToProjectThru.ScreenPointToRay(pos);
-			if (Physics.Raycast(r_, out hit_))
+			RaycastHit hit;
+			Ray ray = this.cameraToProjectThru.ScreenPointToRay(pos);
+			if (Physics.Raycast(ray, out hit))
 			{
-				cParams_ = new Vector3[2];
-				cParams_[0] = new Vector3(pos.x, pos.y, 0);
-				cParams_[1] = hit_.point;
+				Vector3[] msgParams = new Vector3[2];
+				msgParams[0] = new Vector3(pos.x, pos.y, 0);
+				msgParams[1] = hit.point;
 				this.inputHandled = true;
-				this.lastObjectArray[captureIndex] = hit_.collider.gameObject;
-				hit_.collider.gameObject.SendMessage("MouseDown", cParams_, SendMessageOptions.DontRequireReceiver);
+				this.lastObjectArray[captureIndex] = hit.collider.gameObject;
+				hit.collider.gameObject.SendMessage("MouseDown", msgParams, SendMessageOptions.DontRequireReceiver);
 				if (!this.inputHandled)
 				{
-					hit_.collider.gameObject.active = false;
+					hit.collider.gameObject.active = false;
 					this.MouseDown(pos);
-					hit_.collider.gameObject.active = true;
+					hit.collider.gameObject.active = true;
 				}
 			}
 			else
@@ -185,74 +183,72 @@ public class MouseProjector : MonoBehaviour
 		}
 		else
 		{
-			Vector3[] cParams_ = null;
 			lastProjector = this;
 			Vector2 pos = _params[0];
 			Vector2 origMovement = _params[1];
 			bool wantsNotify = _params[2].x > 0;
-			Ray r_ = new Ray();
-			RaycastHit hit_ = new RaycastHit();
-			cParams_ = new Vector3[5];
-			cParams_[0] = new Vector3(pos.x, pos.y, 0);
-			cParams_[1] = new Vector3(0, 0, 0);
-			cParams_[2] = new Vector3(0, 0, 0);
+			RaycastHit hit;
+			Vector3[] msgParams = new Vector3[5];
+			msgParams[0] = new Vector3(pos.x, pos.y, 0);
+			msgParams[1] = new Vector3(0, 0, 0);
+			msgParams[2] = new Vector3(0, 0, 0);
 			if (wantsNotify)
 			{
-				cParams_[2].x = 1;
+				msgParams[2].x = 1;
 			}
-			cParams_[3] = new Vector3(1, 0, 0);
-			cParams_[4] = new Vector3(origMovement.x, origMovement.y, 0);
+			msgParams[3] = new Vector3(1, 0, 0);
+			msgParams[4] = new Vector3(origMovement.x, origMovement.y, 0);
 			if (captureIndex < this.captureArray.length)
 			{
 				GameObject go = (GameObject)this.captureArray[captureIndex];
 				GameObject lastGameObject = (GameObject)this.lastObjectArray[captureIndex];
-				r_ = this.cameraToProjectThru.ScreenPointToRay(pos);
-				if (Physics.Raycast(r_, out hit_))
+				Ray ray = this.cameraToProjectThru.ScreenPointToRay(pos);
+				if (Physics.Raycast(ray, out hit))
 				{
-					cParams_[1] = hit_.point;
+					msgParams[1] = hit.point;
 					this.inputHandled = true;
-					if (RuntimeServices.EqualityOperator(this.lastObjectArray[captureIndex], hit_.collider.gameObject) != true)
+					if (RuntimeServices.EqualityOperator(this.lastObjectArray[captureIndex], hit.collider.gameObject) != true)
 					{
-						hit_.collider.gameObject.SendMessage("MouseEnter", cParams_, SendMessageOptions.DontRequireReceiver);
+						hit.collider.gameObject.SendMessage("MouseEnter", msgParams, SendMessageOptions.DontRequireReceiver);
 						if (RuntimeServices.ToBool(this.lastObjectArray[captureIndex]))
 						{
-							lastGameObject.SendMessage("MouseLeave", cParams_, SendMessageOptions.DontRequireReceiver);
+							lastGameObject.SendMessage("MouseLeave", msgParams, SendMessageOptions.DontRequireReceiver);
 						}
 					}
-					this.lastObjectArray[captureIndex] = hit_.collider.gameObject;
+					this.lastObjectArray[captureIndex] = hit.collider.gameObject;
 					if (RuntimeServices.ToBool(this.captureArray[captureIndex]))
 					{
-						if (RuntimeServices.EqualityOperator(hit_.collider.gameObject, this.lastObjectArray[captureIndex]) != true)
+						if (RuntimeServices.EqualityOperator(hit.collider.gameObject, this.lastObjectArray[captureIndex]) != true)
 						{
-							cParams_[2] = new Vector3(0, 0, 0);
+							msgParams[2] = new Vector3(0, 0, 0);
 						}
-						go.SendMessage("MouseMove", cParams_, SendMessageOptions.DontRequireReceiver);
+						go.SendMessage("MouseMove", msgParams, SendMessageOptions.DontRequireReceiver);
 					}
 					else
 					{
-						hit_.collider.gameObject.SendMessage("MouseMove", cParams_, SendMessageOptions.DontRequireReceiver);
+						hit.collider.gameObject.SendMessage("MouseMove", msgParams, SendMessageOptions.DontRequireReceiver);
 					}
 					if (!this.inputHandled)
 					{
-						hit_.collider.gameObject.active = false;
+						hit.collider.gameObject.active = false;
 						if (this.captureArray.length > captureIndex + 1)
 						{
 							captureIndex++;
 						}
 						this._MouseMove(_params, captureIndex);
-						hit_.collider.gameObject.active = true;
+						hit.collider.gameObject.active = true;
 					}
 				}
 				else
 				{
-					cParams_[3] = new Vector3(0, 0, 0);
+					msgParams[3] = new Vector3(0, 0, 0);
 					if (!RuntimeServices.ToBool(this.captureArray[captureIndex]))
 					{
 						MouseConsolidator.DidNotHandleInput();
 					}
 					else
 					{
-						go.SendMessage("MouseMove", cParams_, SendMessageOptions.DontRequireReceiver);
+						go.SendMessage("MouseMove", msgParams, SendMessageOptions.DontRequireReceiver);
 					}
 				}
 			}
@@ -279,38 +275,36 @@ public class MouseProjector : MonoBehaviour
 		}
 		else
 		{
-			Vector3[] cParams_ = null;
 			lastProjector = this;
-			Ray r_ = new Ray();
-			RaycastHit hit_ = new RaycastHit();
-			cParams_ = new Vector3[3];
-			cParams_[0] = new Vector3(pos.x, pos.y, 0);
-			cParams_[1] = new Vector3(0, 0, 0);
-			cParams_[2] = new Vector3(1, 0, 0);
+			RaycastHit hit;
+			Vector3[] msgParams = new Vector3[3];
+			msgParams[0] = new Vector3(pos.x, pos.y, 0);
+			msgParams[1] = new Vector3(0, 0, 0);
+			msgParams[2] = new Vector3(1, 0, 0);
 			if (captureIndex < this.captureArray.length)
 			{
 				GameObject go = (GameObject)this.captureArray[captureIndex];
 				GameObject lastGameObject = (GameObject)this.lastObjectArray[captureIndex];
-				r_ = this.cameraToProjectThru.ScreenPointToRay(pos);
-				if (Physics.Raycast(r_, out hit_))
+				Ray ray = this.cameraToProjectThru.ScreenPointToRay(pos);
+				if (Physics.Raycast(ray, out hit))
 				{
-					cParams_[1] = hit_.point;
+					msgParams[1] = hit.point;
 					this.inputHandled = true;
-					if (RuntimeServices.EqualityOperator(hit_.collider.gameObject, this.lastObjectArray[captureIndex]) != true)
+					if (RuntimeServices.EqualityOperator(hit.collider.gameObject, this.lastObjectArray[captureIndex]) != true)
 					{
-						cParams_[2] = new Vector3(0, 0, 0);
+						msgParams[2] = new Vector3(0, 0, 0);
 					}
 					if (!RuntimeServices.ToBool(this.captureArray[captureIndex]))
 					{
-						hit_.collider.gameObject.SendMessage("MouseUp", cParams_, SendMessageOptions.DontRequireReceiver);
+						hit.collider.gameObject.SendMessage("MouseUp", msgParams, SendMessageOptions.DontRequireReceiver);
 					}
 					else
 					{
-						go.SendMessage("MouseUp", cParams_, SendMessageOptions.DontRequireReceiver);
+						go.SendMessage("MouseUp", msgParams, SendMessageOptions.DontRequireReceiver);
 					}
 					if (!this.inputHandled)
 					{
-						hit_.collider.gameObject.active = false;
+						hit.collider.gameObject.active = false;
 						if (this.captureArray.length > captureIndex + 1)
 						{
 							captureIndex++;
@@ -320,19 +314,19 @@ public class MouseProjector : MonoBehaviour
 							captureIndex = this.captureArray.length - 1;
 						}
 						this._MouseUp(pos, captureIndex);
-						hit_.collider.gameObject.active = true;
+						hit.collider.gameObject.active = true;
 					}
 				}
 				else
 				{
-					cParams_[2] = new Vector3(0, 0, 0);
+					msgParams[2] = new Vector3(0, 0, 0);
 					if (!RuntimeServices.ToBool(this.captureArray[captureIndex]))
 					{
 						MouseConsolidator.DidNotHandleInput();
 					}
 					else
 					{
-						go.SendMessage("MouseUp", cParams_, SendMessageOptions.DontRequireReceiver);
+						go.SendMessage("MouseUp", msgParams, SendMessageOptions.DontRequireReceiver);
 					}
 				}
 			}

@@ -29,15 +29,15 @@ public class DragObject : MonoBehaviour
   {
     if (this.cameraToProjectThru == null)
     {
-      foreach (Camera allCamera in Camera.allCameras)
+      foreach (Camera cam in Camera.allCameras)
       {
-        if ((allCamera.cullingMask >> (this.gameObject.layer & 31) & 1) == 1)
+        if ((cam.cullingMask >> (this.gameObject.layer & 31) & 1) == 1)
         {
-            this.cameraToProjectThru = allCamera;
+            this.cameraToProjectThru = cam;
         }
       }
     }
-    if ( ( this.cameraToProjectThru == null ) && (Extensions.get_length((System.Array) Camera.allCameras) != 0))
+    if ( ( this.cameraToProjectThru == null ) && (Extensions.get_length(Camera.allCameras) != 0))
         this.cameraToProjectThru = Camera.allCameras[0];
   }
 
@@ -102,23 +102,21 @@ public class DragObject : MonoBehaviour
     else
     {
         Vector2 screenPos = new Vector2(@params[0].x, @params[0].y);
-        int num1 = @params[2].x > 0.0f ? 1 : 0;
-        if ((num1 != 0) && this.grabbed)
+        bool holding = @params[2].x > 0.0f;
+        if (holding && this.grabbed)
         {
-            Vector3 vector3_2 = this.GetDragPos(screenPos);
+            Vector3 dragPos = this.GetDragPos(screenPos);
             if ( !this.lockX)
             {
-                float num2 = vector3_2.x - this.dragOffset.x;
-                Vector3 vector3_3 = this.gameObject.transform.position;
-                vector3_3.x = num2;
-                this.gameObject.transform.position = vector3_3;
+                Vector3 position = this.gameObject.transform.position;
+                position.x = dragPos.x - this.dragOffset.x;
+                this.gameObject.transform.position = position;
             }
             if (!this.lockY)
             {
-                float num2 = vector3_2.y - this.dragOffset.y;
-                Vector3 vector3_3 = this.gameObject.transform.position;
-                vector3_3.y = num2;
-                this.gameObject.transform.position = vector3_3;
+                Vector3 position = this.gameObject.transform.position;
+                position.y = dragPos.y - this.dragOffset.y;
+                this.gameObject.transform.position = position;
             }
             this.SendDrag();
         }

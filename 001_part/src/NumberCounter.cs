@@ -50,24 +50,24 @@ public class NumberCounter : MonoBehaviour
                 this.countLoopingSound.SendMessage("PlayRandom");
             this.wasWaitingToStart = false;
             this.elapsed += Time.deltaTime;
-            int num1 = (int) (this.elapsed / this.secondsPerNumber);
-            if (num1 > this.number)
-                num1 = this.number;
-            if (this.lastNumber != num1)
+            int shownNumber = (int) (this.elapsed / this.secondsPerNumber);
+            if (shownNumber > this.number)
+                shownNumber = this.number;
+            if (this.lastNumber != shownNumber)
             {
-                this.lastNumber = num1;
+                this.lastNumber = shownNumber;
                 if ((  this.countStepSound ))
                     this.countStepSound.SendMessage("PlayRandom");
                 if (this.numberChangedTarget != null)
                 {
-                    string str = "" + num1;
+                    string numberText = "" + shownNumber;
                     if ((  this.numberChangedParam != null && this.numberChangedParam != string.Empty))
                         this.numberChangedTarget.SendMessage(this.numberChangedFunction, this.numberChangedParam);
                     else
-                        this.numberChangedTarget.SendMessage(this.numberChangedFunction, str);
+                        this.numberChangedTarget.SendMessage(this.numberChangedFunction, numberText);
                 }
             }
-            if (num1 >= this.number)
+            if (shownNumber >= this.number)
             {
                 this.number = -1;
                 if (( this.countLoopingSound != null ))

@@ -13,23 +13,23 @@ public class LoopedSound : MonoBehaviour
   {
     if (!this.isMusic)
     {
-        int @int = PlayerPrefs.GetInt("muteFX");
-        if (@int == 1)
+        int muteFX = PlayerPrefs.GetInt("muteFX");
+        if (muteFX == 1)
             return;
     }
     else
     {
-        int int1 = PlayerPrefs.GetInt("muteMusic");
-        if (int1 == 1)
+        int muteMusic = PlayerPrefs.GetInt("muteMusic");
+        if (muteMusic == 1)
             return;
     }
     this.lastSound = null;
     if ((Extensions.get_length(this.sounds) > 0))
     {
-        int num = UnityEngine.Random.Range(0, Extensions.get_length(this.sounds));
-        if (num >= Extensions.get_length(this.sounds))
-            num = Extensions.get_length(this.sounds) - 1;
-        GameObject sound = this.sounds[num];
+        int soundIndex = UnityEngine.Random.Range(0, Extensions.get_length(this.sounds));
+        if (soundIndex >= Extensions.get_length(this.sounds))
+            soundIndex = Extensions.get_length(this.sounds) - 1;
+        GameObject sound = this.sounds[soundIndex];
         if ( ( sound.GetComponent<AudioSource>() != null ))
         {
             this.lastSound = sound;

@@ -20,10 +20,9 @@ public class ClosePopup : MonoBehaviour
 
     public virtual void Close()
     {
-        ClosePopup closePopup = this;
         if (this.fullScreenTransition)
         {
-            GameObject overlay = closePopup.getOverlay();
+            GameObject overlay = this.getOverlay();
             if ( overlay != null)
             {
                 FadeOverlay fadeOverlay = overlay.GetComponent(typeof(FadeOverlay)) as FadeOverlay;
@@ -56,16 +55,15 @@ public class ClosePopup : MonoBehaviour
 
     private GameObject getOverlay()
     {
-        GameObject gameObject = GameObject.FindWithTag("FadeOverlay");
-        if (gameObject == null && this.transitionOverlay != null)
-            gameObject =  UnityEngine.Object.Instantiate(this.transitionOverlay, new Vector3(0.0f, 0.0f, -100f), Quaternion.identity) as GameObject;
-        return gameObject;
+        GameObject overlay = GameObject.FindWithTag("FadeOverlay");
+        if (overlay == null && this.transitionOverlay != null)
+            overlay =  UnityEngine.Object.Instantiate(this.transitionOverlay, new Vector3(0.0f, 0.0f, -100f), Quaternion.identity) as GameObject;
+        return overlay;
     }
 
     public virtual void FadeComplete()
     {
-        ClosePopup closePopup = this;
-        GameObject overlay = closePopup.getOverlay();
+        GameObject overlay = this.getOverlay();
         if (overlay != null)
             overlay.SendMessage("FadeIn");
         this.AnimComplete();

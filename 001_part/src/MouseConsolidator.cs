@@ -24,13 +24,13 @@ public class MouseConsolidator : MonoBehaviour
             MouseConsolidator.lastConsolidator.inputHandled = false;
     }
 
-    public static void CaptureMouse(GameObject @object)
+    public static void CaptureMouse(GameObject target)
     {
         if ((MouseConsolidator.lastConsolidator != null))
-            MouseConsolidator.lastConsolidator.captureObject = @object;
+            MouseConsolidator.lastConsolidator.captureObject = target;
     }
 
-    public static void ReleaseMouse(GameObject @object)
+    public static void ReleaseMouse(GameObject target)
     {
         if (( MouseConsolidator.lastConsolidator != null ))
             MouseConsolidator.lastConsolidator.captureObject = null;
@@ -42,11 +42,11 @@ public class MouseConsolidator : MonoBehaviour
         this.inputHandled = true;
         for (int index = 0; index < Extensions.get_length(this.MouseRecipients); ++index)
         {
-            GameObject mouseRecipient2 = this.MouseRecipients[index];
+            GameObject mouseRecipient = this.MouseRecipients[index];
             if (this.captureObject != null)
                 this.captureObject.SendMessage("MouseDown", pos, SendMessageOptions.DontRequireReceiver);
             else
-                mouseRecipient2.SendMessage("MouseDown", pos, SendMessageOptions.DontRequireReceiver);
+                mouseRecipient.SendMessage("MouseDown", pos, SendMessageOptions.DontRequireReceiver);
             if (this.inputHandled || this.captureObject != null)
                 break;
         }
@@ -111,7 +111,6 @@ public class MouseConsolidator : MonoBehaviour
 
     public virtual void Update()
     {
-        MouseConsolidator mouseConsolidator = this;
         if (this.lastTouchCount != Input.touchCount)
         {
             switch (this.lastTouchCount)
@@ -139,13 +138,13 @@ public class MouseConsolidator : MonoBehaviour
                 case 1:
                     if (Input.touchCount == 0)
                     {
-                            mouseConsolidator.SendMouseUp(this.lastTouchPos);
+                            this.SendMouseUp(this.lastTouchPos);
                         this.lastTouchCount = 0;
                         break;
                     }
                     if (Input.touchCount == 2)
                     {
-                            mouseConsolidator.SendMouseUp(this.lastTouchPos);
+                            this.SendMouseUp(this.lastTouchPos);
                         this.lastPinchDist = (Input.GetTouch(1).position - Input.GetTouch(0).position).magnitude;
                             this.lastTouchCount = 2;
                         break;
@@ -172,7 +171,7 @@ public class MouseConsolidator : MonoBehaviour
             if (position != this.lastTouchPos)
             {
                 Vector2 offset = position - this.lastTouchPos;
-                mouseConsolidator.SendMouseMove(position, offset, true);
+                this.SendMouseMove(position, offset, true);
                 this.lastTouchPos = position;
             }
         }
@@ -180,7 +179,7 @@ public class MouseConsolidator : MonoBehaviour
         {
             float magnitude = (Input.GetTouch(1).position - Input.GetTouch(0).position).magnitude;
             if (magnitude != this.lastPinchDist)
-                mouseConsolidator.SendMouseWheel(magnitude - this.lastPinchDist);
+                this.SendMouseWheel(magnitude - this.lastPinchDist);
             this.lastPinchDist = magnitude;
             this.lastTouchPos = Input.GetTouch(0).position;
         }
@@ -196,22 +195,22 @@ public class MouseConsolidator : MonoBehaviour
             if (this.btnWasDown != this.buttonDown)
             {
                 if (this.buttonDown)
-                    mouseConsolidator.SendMouseDown(mousePosition);
+                    this.SendMouseDown(mousePosition);
                 else
-                    mouseConsolidator.SendMouseUp(mousePosition);
+                    this.SendMouseUp(mousePosition);
                 this.btnWasDown = this.buttonDown;
                 this.lastMousePos = mousePosition;
             }
             if (this.lastMousePos != mousePosition)
             {
                 Vector2 offset = mousePosition - this.lastMousePos;
-                mouseConsolidator.SendMouseMove((Vector2) Input.mousePosition, offset, this.buttonDown);
+                this.SendMouseMove((Vector2) Input.mousePosition, offset, this.buttonDown);
                 this.lastMousePos = mousePosition;
             }
             if (Input.GetAxis("Mouse ScrollWheel") < 0.0f)
-                mouseConsolidator.SendMouseWheel(-10f);
+                this.SendMouseWheel(-10f);
             else if (Input.GetAxis("Mouse ScrollWheel") > 0.0f)
-                mouseConsolidator.SendMouseWheel(10f);
+                this.SendMouseWheel(10f);
             this.lastMousePos = mousePosition;
         }
     }

@@ -47,17 +47,17 @@ public class StickToEdge : MonoBehaviour
 
 		if (viewCamera)
 		{
-			float num = Screen.width;
+			float screenWidth = Screen.width;
 			
-			float num2 = Screen.height;
+			float screenHeight = Screen.height;
 			
-			var num3 = num / num2;
+			var aspect = screenWidth / screenHeight;
 			
-			var num4 = viewCamera.orthographicSize * 2 * num3;
+			var viewWidth = viewCamera.orthographicSize * 2 * aspect;
 			
-			var right = viewCamera.transform.position.x + num4 / 2;
+			var right = viewCamera.transform.position.x + viewWidth / 2;
 			
-			var left = viewCamera.transform.position.x - num4 / 2;
+			var left = viewCamera.transform.position.x - viewWidth / 2;
 			
 			if (!leftEdge)
 			{

@@ -194,64 +194,57 @@ public class ScrollPane : MonoBehaviour
 			{
 				if (horizontalScrolling)
 				{
-					float xLimit1 = 0;
-					float xLimit2 = 0;
-					float stickEdge = 0;
-					float xLimit3 = 0;
-					
-					float xLimit4 = 0;
-					
-					stickEdge = objectToScroll.transform.position.x;
-					xLimit1 = startPosition.x - startScale.x / 2;
-					xLimit2 = startPosition.x + startScale.x / 2;
-					xLimit4 = stickEdge;
-					xLimit3 = stickEdge;
+					float contentX = objectToScroll.transform.position.x;
+					float paneLeft = startPosition.x - startScale.x / 2;
+					float paneRight = startPosition.x + startScale.x / 2;
+					float rightLimit = contentX;
+					float leftLimit = contentX;
 					
 					if (leftEdgeObject)
 					{
-						xLimit3 = leftEdgeObject.transform.position.x;
+						leftLimit = leftEdgeObject.transform.position.x;
 					}
 					
 					if (rightEdgeObject)
 					{
-						xLimit4 = rightEdgeObject.transform.position.x;
+						rightLimit = rightEdgeObject.transform.position.x;
 					}
 					
-					float num = xLimit4 - xLimit2;
+					float rightRoom = rightLimit - paneRight;
 					
-					if (!(num >= 0))
+					if (!(rightRoom >= 0))
 					{
-						num = 0;
+						rightRoom = 0;
 					}
 					
 					// The horizontal limits are tested against the velocity itself: a leftward
 					// speed larger than the right marker's remaining room is reversed at 30% of
 					// its size.
-					if (!(scrollDelta.x * -1 <= num))
+					if (!(scrollDelta.x * -1 <= rightRoom))
 					{
 						scrollDelta.x *= -0.3f;
 					}
 					
-					float xLimitMin = xLimit1 - xLimit3;
+					float leftRoom = paneLeft - leftLimit;
 					
-					if (!(xLimitMin >= 0))
+					if (!(leftRoom >= 0))
 					{
-						xLimitMin = 0;
+						leftRoom = 0;
 					}
 					
-					if (!(scrollDelta.x <= xLimitMin))
+					if (!(scrollDelta.x <= leftRoom))
 					{
-						scrollDelta.x = xLimitMin;
+						scrollDelta.x = leftRoom;
 						scrollDelta.x *= -0.3f;
 					}
 					
 					// The move is applied after clamping, so this frame already uses the reversed
 					// or capped velocity.
-					float meh = objectToScroll.transform.position.x + scrollDelta.x * Time.deltaTime;
+					float newX = objectToScroll.transform.position.x + scrollDelta.x * Time.deltaTime;
 					
 					Vector3 v3 = objectToScroll.transform.position;
 					
-					v3.x = meh;
+					v3.x = newX;
 					objectToScroll.transform.position = v3;
 				}
 				
@@ -260,28 +253,25 @@ public class ScrollPane : MonoBehaviour
 				// limits.
 				if (verticalScrolling)
 				{
-					float num3 = objectToScroll.transform.position.y + scrollDelta.y * Time.deltaTime;
+					float newY = objectToScroll.transform.position.y + scrollDelta.y * Time.deltaTime;
 					Vector3 v4 = objectToScroll.transform.position;
-					v4.y = num3;
+					v4.y = newY;
 					
 					objectToScroll.transform.position = v4;
 					
-					float yLimit1 = 0;
-					float yLimit2 = 0;
-					float stickEdge2 = 0;
+					float floorY = 0;
 					
 					if (topEdgeObject)
 					{
 						// With no top marker the floor stays at 0. For example, a top marker at
 						// local y -40 gives a floor of 40.
-						yLimit1 = -topEdgeObject.transform.localPosition.y;
+						floorY = -topEdgeObject.transform.localPosition.y;
 					}
 					
-					if (!(objectToScroll.transform.localPosition.y >= yLimit1))
+					if (!(objectToScroll.transform.localPosition.y >= floorY))
 					{
-						float idk = yLimit1;
 						Vector3 v5 = objectToScroll.transform.localPosition;
-						v5.y = idk;
+						v5.y = floorY;
 						
 						objectToScroll.transform.localPosition = v5;
 						scrollDelta.y *= -0.3f;
@@ -289,18 +279,17 @@ public class ScrollPane : MonoBehaviour
 					
 					if (bottomEdgeObject)
 					{
-						yLimit2 = bottomEdgeObject.transform.localPosition.y;
-						stickEdge2 = startScale.y;
+						float bottomY = bottomEdgeObject.transform.localPosition.y;
+						float paneHeight = startScale.y;
 						
 						// Example: a bottom marker at local y -300 with a pane height of 200 gives
-						// num4 = -100, so local y may not go above 100.
-						float num4 = yLimit2 + stickEdge2;
+						// bottomLimit = -100, so local y may not go above 100.
+						float bottomLimit = bottomY + paneHeight;
 						
-						if (!(objectToScroll.transform.localPosition.y <= -num4))
+						if (!(objectToScroll.transform.localPosition.y <= -bottomLimit))
 						{
-							float meh2 = -num4;
 							Vector3 v6 = objectToScroll.transform.localPosition;
-							v6.y = meh2;
+							v6.y = -bottomLimit;
 							
 							objectToScroll.transform.localPosition = v6;
 							scrollDelta.y *= -0.3f;
@@ -418,104 +407,92 @@ public class ScrollPane : MonoBehaviour
 				
 				if (horizontalScrolling)
 				{
-					float xLimit1 = 0;
-					float xLimit2 = 0;
-					float stickEdge = 0;
-					float xLimit3 = 0;
-					
-					float xLimit4 = 0;
-					
-					
-					stickEdge = objectToScroll.transform.position.x;
-					xLimit1 = startPosition.x - startScale.x / 2;
-					xLimit2 = startPosition.x + startScale.x / 2;
-					xLimit4 = stickEdge;
-					xLimit3 = stickEdge;
+					float contentX = objectToScroll.transform.position.x;
+					float paneLeft = startPosition.x - startScale.x / 2;
+					float paneRight = startPosition.x + startScale.x / 2;
+					float rightLimit = contentX;
+					float leftLimit = contentX;
 					
 					if (leftEdgeObject)
 					{
-						xLimit3 = leftEdgeObject.transform.position.x;
+						leftLimit = leftEdgeObject.transform.position.x;
 					}
 					
 					if (rightEdgeObject)
 					{
-						xLimit4 = rightEdgeObject.transform.position.x;
+						rightLimit = rightEdgeObject.transform.position.x;
 					}
 					
-					float num = xLimit4 - xLimit2;
+					float rightRoom = rightLimit - paneRight;
 					
-					if (!(num >= 0))
+					if (!(rightRoom >= 0))
 					{
-						num = 0;
+						rightRoom = 0;
 					}
 					
-					// Example: with the pane spanning -5..5 and the right marker at 8, num = 3, so
+					// Example: with the pane spanning -5..5 and the right marker at 8, rightRoom = 3, so
 					// a step of -5 is cut to -3.
-					if (!(scrollVector2.x * -1 <= num))
+					if (!(scrollVector2.x * -1 <= rightRoom))
 					{
-						scrollVector2.x = -num;
+						scrollVector2.x = -rightRoom;
 					}
 					
-					float xLimitMin = xLimit1 - xLimit3;
+					float leftRoom = paneLeft - leftLimit;
 					
-					if (!(xLimitMin >= 0))
+					if (!(leftRoom >= 0))
 					{
-						xLimitMin = 0;
+						leftRoom = 0;
 					}
 					
 					// The mirror case on the left: a rightward step may not exceed how far the
 					// pane's left side lies right of the left marker. If the marker is already
 					// past that side, the limit is 0.
-					if (!(scrollVector2.x <= xLimitMin))
+					if (!(scrollVector2.x <= leftRoom))
 					{
-						scrollVector2.x = xLimitMin;
+						scrollVector2.x = leftRoom;
 					}
 					
-					float meh = objectToScroll.transform.position.x + scrollVector2.x;
+					float newX = objectToScroll.transform.position.x + scrollVector2.x;
 					Vector3 v3 = objectToScroll.transform.position;
-					v3.x = meh;
+					v3.x = newX;
 					
 					objectToScroll.transform.position = v3;
 				}
 				
 				if (verticalScrolling)
 				{
-					float num3 = objectToScroll.transform.position.y + scrollVector2.y;
+					float newY = objectToScroll.transform.position.y + scrollVector2.y;
 					Vector3 v4 = objectToScroll.transform.position;
-					v4.y = num3;
+					v4.y = newY;
 					
 					objectToScroll.transform.position = v4;
 
-					float yLimit1 = 0;
-					float yLimit2 = 0;
-					float stickEdge2 = 0;
+					float floorY = 0;
 					
 					if (topEdgeObject)
 					{
-						yLimit1 = -topEdgeObject.transform.localPosition.y;
+						floorY = -topEdgeObject.transform.localPosition.y;
 					}
 					
-					if (!(objectToScroll.transform.localPosition.y >= yLimit1))
+					if (!(objectToScroll.transform.localPosition.y >= floorY))
 					{
-						float idk = yLimit1;
 						Vector3 v5 = objectToScroll.transform.localPosition;
-						v5.y = idk;
+						v5.y = floorY;
 						
 						objectToScroll.transform.localPosition = v5;
 					}
 					
 					if (bottomEdgeObject)
 					{
-						yLimit2 = bottomEdgeObject.transform.localPosition.y;
-						stickEdge2 = startScale.y;
+						float bottomY = bottomEdgeObject.transform.localPosition.y;
+						float paneHeight = startScale.y;
 						
-						float num4 = yLimit2 + stickEdge2;
+						float bottomLimit = bottomY + paneHeight;
 						
-						if (!(objectToScroll.transform.localPosition.y <= -num4))
+						if (!(objectToScroll.transform.localPosition.y <= -bottomLimit))
 						{
-							float meh2 = -num4;
 							Vector3 v6 = objectToScroll.transform.localPosition;
-							v6.y = meh2;
+							v6.y = -bottomLimit;
 							objectToScroll.transform.localPosition = v6;
 						}
 					}

@@ -542,67 +542,67 @@ public class ScrollPane : MonoBehaviour
 		
 		if (viewCamera)
 		{
-			float num = Screen.width;
+			float screenWidth = Screen.width;
 			
-			float num2 = Screen.height;
+			float screenHeight = Screen.height;
 			
-			float num3 = num / num2;
+			float aspect = screenWidth / screenHeight;
 			
-			float num4 = viewCamera.orthographicSize * 2 * num3;
+			float viewWidth = viewCamera.orthographicSize * 2 * aspect;
 			
-			float num5 = viewCamera.transform.position.x + num4 / 2;
+			float viewRight = viewCamera.transform.position.x + viewWidth / 2;
 			
-			float num6 = viewCamera.transform.position.x - num4 / 2;
+			float viewLeft = viewCamera.transform.position.x - viewWidth / 2;
 			
-			float num7 = num6 + leftStickOffset;
+			float paneLeft = viewLeft + leftStickOffset;
 			
 			if (!stickToLeft)
 			{
-				num7 = transform.position.x - transform.localScale.x / 2;
+				paneLeft = transform.position.x - transform.localScale.x / 2;
 			}
 			
-			float num8 = num5 - rightStickOffset;
+			float paneRight = viewRight - rightStickOffset;
 			
 			if (!stickToRight)
 			{
-				num8 = transform.position.x + transform.localScale.x / 2;
+				paneRight = transform.position.x + transform.localScale.x / 2;
 			}
 			
-			float num9 = num7 + (num8 - num7) / 2;
+			float centerX = paneLeft + (paneRight - paneLeft) / 2;
 			Vector3 v = transform.position;
-			v.x = num9;
+			v.x = centerX;
 			transform.position = v;
 			
-			float num10 = num8 - num7;
+			float width = paneRight - paneLeft;
 			Vector3 v2 = transform.localScale;
-			v2.x = num10;
+			v2.x = width;
 			transform.localScale = v2;
 			
 			if (scrollCamera)
 			{
-				var oth = (CameraScissor)scrollCamera.GetComponent(typeof(CameraScissor));
+				var scissor = (CameraScissor)scrollCamera.GetComponent(typeof(CameraScissor));
 				
-				if (oth)
+				if (scissor)
 				{
 					Rect rect = new Rect();
 					
 					// This equals the pane's left side as a fraction of the visible width, counted
 					// from the camera's left edge, only when the camera sits at x 0.
-					rect.x = (num4 / 2 + num7) / num4;
+					rect.x = (viewWidth / 2 + paneLeft) / viewWidth;
 					
-					rect.width = (num8 - num7) / num4;
+					rect.width = (paneRight - paneLeft) / viewWidth;
 					
 					
-					float num11 = transform.position.y + transform.localScale.y / 2;
+					float paneTop = transform.position.y + transform.localScale.y / 2;
 					
-					float num12 = transform.position.y - transform.localScale.y / 2;
+					float paneBottom = transform.position.y - transform.localScale.y / 2;
 					
-					rect.y = (384f + num12) / 768;
+					rect.y = (384f + paneBottom) / 768;
 					
-					rect.height = (num11 - num12) / 768;
+					rect.height = (paneTop - paneBottom) / 768;
 					
-					oth.scissorRect = rect;
-					oth.OnPreRender();
+					scissor.scissorRect = rect;
+					scissor.OnPreRender();
 				}
 			}
 		}

@@ -19,12 +19,12 @@ public class DontScrollDown : MonoBehaviour
 		
 		if(_transform.localPosition.y <= maxY)
 		{
-			float deltaX = pos.y - lastPosition.y;
-			if(deltaX >= .01)
+			float deltaY = pos.y - lastPosition.y;
+			if(deltaY >= .01)
 			{
 				_transform.position = pos;
 			}
-			else if(deltaX <= -.01)
+			else if(deltaY <= -.01)
 			{
 				_transform.position = lastPosition;
 			}

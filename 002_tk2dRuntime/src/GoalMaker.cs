@@ -20,9 +20,9 @@ public class GoalMaker : MonoBehaviour {
 		if(global)
 		{
 		//get the object structure 
-		GlobalObject obj = global.GetComponent<GlobalObject>();
+		GlobalObject globalComponent = global.GetComponent<GlobalObject>();
 		
-		for(int i = 0; i < obj.goalsKeys.Count; i++){
+		for(int i = 0; i < globalComponent.goalsKeys.Count; i++){
 			rowClone = (GameObject)Instantiate(row);
 			// Each row is offset from the prefab's own position, so row i sits 220 × i lower; row
 			// 2, for example, is 440 below.

@@ -40,9 +40,9 @@ public class DialogBoxController : MonoBehaviour {
 			menuFX.audio.Play();
 		}
 
-		string s = PlayerPrefs.GetString("popupType");
+		string popupType = PlayerPrefs.GetString("popupType");
 
-		switch (s) {
+		switch (popupType) {
 		case "bank" :
 			initForBank();
 			break;
@@ -107,17 +107,17 @@ public class DialogBoxController : MonoBehaviour {
 		Destroy(messageReset);
 		Destroy(buttonClose);
 
-		int cost = PlayerPrefs.GetInt("GlobalScore");
+		int score = PlayerPrefs.GetInt("GlobalScore");
 
-		messageBank1.SendMessage("SetText", "You only have " + cost);
+		messageBank1.SendMessage("SetText", "You only have " + score);
 	}
 
 
 	public void onClickOK(){
-		string types = PlayerPrefs.GetString("popupType");
+		string popupType = PlayerPrefs.GetString("popupType");
 		string itemName = PlayerPrefs.GetString("purchaseItem");
 
-		if (itemName == "unlockedFan" && types == "purchase"){
+		if (itemName == "unlockedFan" && popupType == "purchase"){
 		} else {
 			closeMessage = "ClickedPurchase";
 		}

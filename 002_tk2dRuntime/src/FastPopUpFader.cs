@@ -13,8 +13,7 @@ public class FastPopUpFader : MonoBehaviour {
     {
         gameObject.animation.Play("PopupIntro");
         fadeStart = false;
-        int time = 2;
-        Invoke("startFade", time);
+        Invoke("startFade", 2);
         fadeAlpha = 1.0f;
         fadeColor = 1;
         fadeEnd = true;

@@ -85,10 +85,10 @@ public class BombScript : MonoBehaviour {
 		Debug.Log(biteName + " Bite Score: " + score);
 
 
-		GameObject getSceneParent = GameObject.FindWithTag ("TableSceneController");
-		if (getSceneParent != null)
+		GameObject tableSceneController = GameObject.FindWithTag ("TableSceneController");
+		if (tableSceneController != null)
 		{
-			getSceneParent.SendMessage("updateScore", scoreValue, SendMessageOptions.DontRequireReceiver);
+			tableSceneController.SendMessage("updateScore", scoreValue, SendMessageOptions.DontRequireReceiver);
 		}
 		explodeBomb();
 	}

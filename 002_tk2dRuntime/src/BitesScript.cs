@@ -51,8 +51,8 @@ public class BitesScript : MonoBehaviour {
 		int drop = PlayerPrefs.GetInt(biteName);
 		drop++;
 		PlayerPrefs.SetInt(biteName, drop);
-		GlobalObject gop = globalObject.GetComponent<GlobalObject>();
-		gop.TrackEvent("Bites-Scored", "Score-" + biteName);
+		GlobalObject globalObjectComponent = globalObject.GetComponent<GlobalObject>();
+		globalObjectComponent.TrackEvent("Bites-Scored", "Score-" + biteName);
 		gm.SetScoreGoal(PlayerPrefs.GetInt("GlobalScore") + scoreValue);
 		
 		// Parse the key ID into an enum to use switch statments

@@ -33,10 +33,10 @@ public class GameStateXML : MonoBehaviour {
 	
 	
 	public static object DeserializeObject(String pXmlizedString, string myType) {
-		Type Type = typeof(TableItemArray);
+		Type type = typeof(TableItemArray);
 		
 		
-		XmlSerializer xs = new XmlSerializer(Type);
+		XmlSerializer xs = new XmlSerializer(type);
 		MemoryStream memoryStream = new MemoryStream(StringToUTF8ByteArray(pXmlizedString));
 		XmlReaderSettings settings = new XmlReaderSettings();
 		settings.XmlResolver = null;

@@ -158,12 +158,12 @@ public class GameSaveData : MonoBehaviour {
 			
 			if(prefabName != null){
 				UnityEngine.Object prefab = Resources.Load(prefabName);
-				GameObject 	tableItemArray				= prefab != null ? Instantiate(prefab,new Vector3(locX,locY,locZ), Quaternion.identity) as GameObject : null;
+				GameObject 	tableItem				= prefab != null ? Instantiate(prefab,new Vector3(locX,locY,locZ), Quaternion.identity) as GameObject : null;
 				
-				if(tableItemArray != null){
-					tableItemArray.transform.localEulerAngles	= new Vector3(rotX,rotY,rotZ);
-					tableItemArray.transform.parent				= BitesParent.transform;
-					tableItemArray.name							= prefabName;
+				if(tableItem != null){
+					tableItem.transform.localEulerAngles	= new Vector3(rotX,rotY,rotZ);
+					tableItem.transform.parent				= BitesParent.transform;
+					tableItem.name							= prefabName;
 				}else{
 					Debug.Log("Save Data File: Prefab: "+prefabName + " doesn't exist");
 				}

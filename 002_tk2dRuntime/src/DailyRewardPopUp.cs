@@ -33,17 +33,17 @@ public class DailyRewardPopUp : MonoBehaviour {
     public void Day4(string imgName){
         day4.SendMessage("ShowImage", imgName);
     }
-    public void counterDay1(int num){
-        day1Counter.SendMessage("SetText", num.ToString());
+    public void counterDay1(int quantity){
+        day1Counter.SendMessage("SetText", quantity.ToString());
     }
-    public void counterDay2(int num){
-        day2Counter.SendMessage("SetText", num.ToString());
+    public void counterDay2(int quantity){
+        day2Counter.SendMessage("SetText", quantity.ToString());
     }
-    public void counterDay3(int num){
-        day3Counter.SendMessage("SetText", num.ToString());
+    public void counterDay3(int quantity){
+        day3Counter.SendMessage("SetText", quantity.ToString());
     }
-    public void counterDay4(int num){
-        day4Counter.SendMessage("SetText", num.ToString());
+    public void counterDay4(int quantity){
+        day4Counter.SendMessage("SetText", quantity.ToString());
     }
 	public void Close() {
 		popUp.animation.Play("PopupOutro");

@@ -41,7 +41,7 @@ public class LevelStatsController : MonoBehaviour {
 		isLoading = false;
 		
 		globalObject = GameObject.FindGameObjectWithTag("GlobalObject");
-		global = (GlobalObject)globalObject.GetComponent<GlobalObject>(); 
+		global = globalObject.GetComponent<GlobalObject>(); 
 
 		if(PlayerPrefs.GetInt("muteFX") == 0){
 			leveUpSound.audio.Play();
@@ -52,12 +52,12 @@ public class LevelStatsController : MonoBehaviour {
 		// The exit collider comes back after 3 seconds, so taps before then are ignored.
 		Invoke("EnableExit",3);
 		
-		int i = PlayerPrefs.GetInt("CDB-PrizeCoin");
-		i++;
+		int prizeCoins = PlayerPrefs.GetInt("CDB-PrizeCoin");
+		prizeCoins++;
 		// A negative stored count is reset to 0; for example, -5 becomes -4, which then clamps to
 		// 0.
-		i = i <= 0 ? 0 : i;
-		PlayerPrefs.SetInt("CDB-PrizeCoin", i);
+		prizeCoins = prizeCoins <= 0 ? 0 : prizeCoins;
+		PlayerPrefs.SetInt("CDB-PrizeCoin", prizeCoins);
 	}
 
 	public void EnableExit(){
@@ -122,7 +122,7 @@ public class LevelStatsController : MonoBehaviour {
 			gc.SendMessage(closeMessage,SendMessageOptions.DontRequireReceiver);
 		}
 		
-		base.SendMessage("PlayRandom");
+		SendMessage("PlayRandom");
 		Close();
 	}
 	

@@ -100,8 +100,8 @@ public class PrizeAction : MonoBehaviour {
     {
         coin.GetComponent<MeshRenderer>().enabled = false; ;
 
-        int prevNum = PlayerPrefs.GetInt("CurrentLevel");
-        int maxRange = Mathf.Clamp((prevNum / 3), 0 , 19);
+        int currentLevel = PlayerPrefs.GetInt("CurrentLevel");
+        int maxRange = Mathf.Clamp((currentLevel / 3), 0 , 19);
         int randPrize = Mathf.RoundToInt(UnityEngine.Random.value * maxRange);
         Debug.Log("randPrize " + randPrize);;
         switch (randPrize)

@@ -148,8 +148,8 @@ public class PrizeBoxController : MonoBehaviour {
 	
 
 	
-	void CheckLockStatus(GameObject prize) {
-		PrizeScript prizeScript = prize.GetComponent<PrizeScript>();
+	void CheckLockStatus(GameObject thumb) {
+		PrizeScript prizeScript = thumb.GetComponent<PrizeScript>();
 		
 		if (prizeScript.IsLocked()){
 			
@@ -168,8 +168,8 @@ public class PrizeBoxController : MonoBehaviour {
 		int dropped = PlayerPrefs.GetInt(prizeName + "-Dropped");
 		droppedText.SendMessage("SetText", dropped.ToString());
 	
-		int d = PlayerPrefs.GetInt(prizeName);
-		collectedText.SendMessage("SetText", d.ToString());
+		int collected = PlayerPrefs.GetInt(prizeName);
+		collectedText.SendMessage("SetText", collected.ToString());
 
 		titleText.SendMessage("SetText", PlayerPrefs.GetString("prizeDisplayName") );
 	}

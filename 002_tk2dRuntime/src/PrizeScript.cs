@@ -111,9 +111,9 @@ public class PrizeScript : MonoBehaviour {
 		GlobalObject go2 = globalObject.GetComponent<GlobalObject>();
 		go2.TrackEvent("Prize-Scored","Score-"+prizeName);
 
-		string c = prizeName.Substring(6, prizeName.Length - 6);
-		PrizeTypes gameType = (PrizeTypes) System.Enum.Parse( typeof(PrizeTypes), c );
-		switch(gameType){
+		string typeName = prizeName.Substring(6, prizeName.Length - 6);
+		PrizeTypes prizeType = (PrizeTypes) System.Enum.Parse( typeof(PrizeTypes), typeName );
+		switch(prizeType){
 		case PrizeTypes.Football:
 			drops = PlayerPrefs.GetInt("Drops"+prizeName);
 			drops++;
@@ -220,7 +220,6 @@ public class PrizeScript : MonoBehaviour {
 			drops = PlayerPrefs.GetInt("Drops"+prizeName);
 			drops++;
 			PlayerPrefs.SetInt("Drops"+prizeName,drops);
-			int cdbSqwiggles = 0;
 			string wellWhichSqwigg = "";
 			int p = Random.Range(0, 2);
 			if (p == 1){
@@ -228,7 +227,7 @@ public class PrizeScript : MonoBehaviour {
 			}else{
 				wellWhichSqwigg = "CDB-PinkSquiggle";
 			}
-			cdbSqwiggles = PlayerPrefs.GetInt(wellWhichSqwigg);
+			int cdbSqwiggles = PlayerPrefs.GetInt(wellWhichSqwigg);
 			cdbSqwiggles += GlobalObject.sqwigglesBonus;
 			PlayerPrefs.SetInt(wellWhichSqwigg, cdbSqwiggles);
 			if(drops >= int.Parse(GlobalObject.Sqwigglies)){

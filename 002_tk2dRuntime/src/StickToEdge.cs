@@ -19,17 +19,17 @@ public class StickToEdge : MonoBehaviour
 			viewCamera = Camera.allCameras [0];	
 		}
 		if (viewCamera) {
-			float width1 = Screen.width;
-			float height = Screen.height;
-			float ratio = (float)width1 / (float)height;
+			float screenWidth = Screen.width;
+			float screenHeight = Screen.height;
+			float ratio = screenWidth / screenHeight;
 			float width = viewCamera.orthographicSize * 2f * ratio;
 			float rightEdge = viewCamera.transform.position.x + width / 2f;
-			float leftEdge1 = viewCamera.transform.position.x - width / 2f;
+			float leftEdgeX = viewCamera.transform.position.x - width / 2f;
 			if (!leftEdge) {
 				Vector3 newPos = new Vector3 (rightEdge - inwardOffset, transform.position.y, transform.position.z);
 				transform.position = newPos;
 			} else {
-				Vector3 newPos = new Vector3 (leftEdge1 + inwardOffset, transform.position.y, transform.position.z);
+				Vector3 newPos = new Vector3 (leftEdgeX + inwardOffset, transform.position.y, transform.position.z);
 				transform.position = newPos;	
 			}
 		}

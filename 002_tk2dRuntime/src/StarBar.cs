@@ -11,9 +11,8 @@ public class StarBar : MonoBehaviour {
     public void SetIntPercent(string val)
     {
         // -1 means no bar
-        int val1 = int.Parse(val);
-        float val2 = val1;
-        SetPercent(val2 / 10);
+        int tenths = int.Parse(val);
+        SetPercent(tenths / 10f);
     }
 
     /// <summary>
@@ -56,20 +55,19 @@ public class StarBar : MonoBehaviour {
 		
 		float starSize = (float) stars.Length;
 		
-		float starCount = starSize * percent;
-        int starCount1 = (int)Mathf.Round(starCount);
+        int starCount = (int)Mathf.Round(starSize * percent);
 		
-		if(starCount1 == 0 && percent > 0.001f) {
-			starCount1 = 1;
+		if(starCount == 0 && percent > 0.001f) {
+			starCount = 1;
 		}
 		
 		int i = 0;
 		foreach (GameObject star in stars) {
 			if(!onlyShowLastStar) {
-                star.SetActiveRecursively(i < starCount1 ? true : false);
+                star.SetActiveRecursively(i < starCount ? true : false);
 			}
 			else {
-                star.SetActiveRecursively(i == starCount1 - 1 ? true : false);
+                star.SetActiveRecursively(i == starCount - 1 ? true : false);
 			}
 			i++;
         }

@@ -73,13 +73,10 @@ public class RewardsController : MonoBehaviour {
 
 		if(PlayerPrefs.GetInt("PopUpShown") == 0)
 		{
-			int As = startTime;
-			int A = startTime;
+			int elapsed =  GetCurrentTimestamp() - startTime;
+			int elapsedAgain =  GetCurrentTimestamp() - startTime;
 
-			int B =  GetCurrentTimestamp() - As;
-			int C =  GetCurrentTimestamp() - A;
-
-			if(B > HOURS*48 && C > HOURS*24)//172800
+			if(elapsed > HOURS*48 && elapsedAgain > HOURS*24)//172800
 			{
 				Debug.LogWarning("it has been more than 48 ");
 				PlayerPrefs.SetInt("PopUpShown", 0);
@@ -95,7 +92,7 @@ public class RewardsController : MonoBehaviour {
 
 				popUp();
 			}
-			else if(B >= HOURS*24 && B <= HOURS*48 || B > HOURS * 48 && C <= HOURS * 24)//86400, 172800
+			else if(elapsed >= HOURS*24 && elapsed <= HOURS*48 || elapsed > HOURS * 48 && elapsedAgain <= HOURS * 24)//86400, 172800
 			{
 				PlayerPrefs.SetInt("PopUpShown", 0);
 				PlayerPrefs.SetInt("StartTimeSet",0);
@@ -173,8 +170,7 @@ public class RewardsController : MonoBehaviour {
 
 
 	public static Int32 GetCurrentTimestamp() {
-		DateTime foo = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-		Int32 bar = (Int32)(DateTime.UtcNow - foo).TotalSeconds;
-		return bar;
+		DateTime epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+		return (Int32)(DateTime.UtcNow - epoch).TotalSeconds;
 	}
 }

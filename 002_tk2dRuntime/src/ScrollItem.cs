@@ -109,8 +109,8 @@ public class ScrollItem : MonoBehaviour {
 	
 	void  onClickProduct(string newBiteName){
 		GameObject getScene = GameObject.FindGameObjectWithTag("TableSceneController");
-		Component TableScene = getScene.GetComponent("TableScene");
-		bool wasScrolling = ((global::TableScene)TableScene).wasScrolling;
+		Component tableScene = getScene.GetComponent("TableScene");
+		bool wasScrolling = ((TableScene)tableScene).wasScrolling;
 		
 		
 		if(wasScrolling){

@@ -5,10 +5,8 @@ public class SpriteColorScript : MonoBehaviour
     public void SetColor(Color newColor)
     {
         tk2dSprite sprite = (tk2dSprite)GetComponent("tk2dSprite");
-        Color spriteColor = sprite.color;
-        spriteColor = newColor;
 
-        sprite.color = spriteColor;
+        sprite.color = newColor;
     }
 
     public void SetAlpha(float alpha)

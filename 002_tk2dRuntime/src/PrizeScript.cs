@@ -277,10 +277,10 @@ public class PrizeScript : MonoBehaviour {
 		}
 		
 
-		GameObject getSceneParent = GameObject.FindWithTag ("TableSceneController");
-		if (getSceneParent != null)
+		GameObject tableSceneController = GameObject.FindWithTag ("TableSceneController");
+		if (tableSceneController != null)
 		{
-			getSceneParent.SendMessage("updateScore", scoreValue, SendMessageOptions.DontRequireReceiver);
+			tableSceneController.SendMessage("updateScore", scoreValue, SendMessageOptions.DontRequireReceiver);
 		}
 		
 		Destroy(gameObject);

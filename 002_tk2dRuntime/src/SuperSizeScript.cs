@@ -93,10 +93,10 @@ public class SuperSizeScript : MonoBehaviour {
 			gm.SetScore("BigCandy3", int.Parse(GlobalObject.BigCandy3));
 		}
 		
-		GameObject getSceneParent = GameObject.FindWithTag ("TableSceneController");
-		if (getSceneParent != null)
+		GameObject tableSceneController = GameObject.FindWithTag ("TableSceneController");
+		if (tableSceneController != null)
 		{
-			getSceneParent.SendMessage("updateScore", scoreValue, SendMessageOptions.DontRequireReceiver);
+			tableSceneController.SendMessage("updateScore", scoreValue, SendMessageOptions.DontRequireReceiver);
 		} 
 		
 		Destroy(gameObject);

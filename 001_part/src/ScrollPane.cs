@@ -379,28 +379,28 @@ public class ScrollPane : MonoBehaviour
 		
 		if (holding && didCapture)
 		{
-			Vector3 scrollVector2 = hitPoint - lastHitPoint;
+			Vector3 step = hitPoint - lastHitPoint;
 			
-			scrollVector2.z = 0;
+			step.z = 0;
 			
-			Vector2 vector = touchPos - touchStart;
+			Vector2 touchOffset = touchPos - touchStart;
 			
 			scrollDelta = touchPos - touchStart;
 			
 			if (!verticalScrolling)
 			{
-				vector.y = 0;
+				touchOffset.y = 0;
 				scrollDelta.y = 0;
-				scrollVector2.y = 0;
+				step.y = 0;
 			}
 			
 			if (objectToScroll)
 			{
-				var magn = vector.magnitude;
+				var distance = touchOffset.magnitude;
 				
 				// This is measured from touchStart, not per move, so once a drag passes 20 units
 				// the call repeats on every later move.
-				if (magn > 20)
+				if (distance > 20)
 				{
 					MouseProjector.CancelChildReleases(gameObject);
 				}
@@ -432,9 +432,9 @@ public class ScrollPane : MonoBehaviour
 					
 					// Example: with the pane spanning -5..5 and the right marker at 8, rightRoom = 3, so
 					// a step of -5 is cut to -3.
-					if (!(scrollVector2.x * -1 <= rightRoom))
+					if (!(step.x * -1 <= rightRoom))
 					{
-						scrollVector2.x = -rightRoom;
+						step.x = -rightRoom;
 					}
 					
 					float leftRoom = paneLeft - leftLimit;
@@ -447,12 +447,12 @@ public class ScrollPane : MonoBehaviour
 					// The mirror case on the left: a rightward step may not exceed how far the
 					// pane's left side lies right of the left marker. If the marker is already
 					// past that side, the limit is 0.
-					if (!(scrollVector2.x <= leftRoom))
+					if (!(step.x <= leftRoom))
 					{
-						scrollVector2.x = leftRoom;
+						step.x = leftRoom;
 					}
 					
-					float newX = objectToScroll.transform.position.x + scrollVector2.x;
+					float newX = objectToScroll.transform.position.x + step.x;
 					Vector3 v3 = objectToScroll.transform.position;
 					v3.x = newX;
 					
@@ -461,7 +461,7 @@ public class ScrollPane : MonoBehaviour
 				
 				if (verticalScrolling)
 				{
-					float newY = objectToScroll.transform.position.y + scrollVector2.y;
+					float newY = objectToScroll.transform.position.y + step.y;
 					Vector3 v4 = objectToScroll.transform.position;
 					v4.y = newY;
 					

@@ -43,7 +43,7 @@ public class RedeemSound : MonoBehaviour
 			{
 				whichSoundIndex = this.sounds.Length - 1;
 			}
-			GameObject whichSound = (this.sounds[whichSoundIndex] as GameObject);
+			GameObject whichSound = this.sounds[whichSoundIndex];
 			if ((whichSound != null) && (whichSound.audio != null))
 			{
 				this.lastSound = whichSound;

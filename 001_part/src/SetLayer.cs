@@ -57,9 +57,7 @@ public class SetLayer : MonoBehaviour
 			
 			while (enumerator.MoveNext())
 			{
-				Transform e = (Transform)enumerator.Current;
-				
-				Transform child = e;
+				Transform child = (Transform)enumerator.Current;
 				
 				_incrementObjectLayer(child.gameObject, recursive);
 			}
@@ -99,9 +97,7 @@ public class SetLayer : MonoBehaviour
 			
 			while (enumerator.MoveNext())
 			{
-				Transform e = (Transform)enumerator.Current;
-				
-				Transform child = e;
+				Transform child = (Transform)enumerator.Current;
 				
 				_decrementObjectLayer(child.gameObject, recursive);
 			}

@@ -12,6 +12,6 @@ public class ShowFullscreenPrefab : MonoBehaviour
 	
 	public virtual void ShowPopup()
 	{
-		var popUp = Instantiate(fullScreenPrefab, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+		Instantiate(fullScreenPrefab, new Vector3(0, 0, 0), Quaternion.identity);
 	}
 }

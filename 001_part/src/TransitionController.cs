@@ -27,10 +27,10 @@ public class TransitionController : MonoBehaviour
 		}
 		else
 		{
-			var str = PlayerPrefs.GetString("NextScene");
+			var nextScene = PlayerPrefs.GetString("NextScene");
 			PlayerPrefs.SetInt("TransitionActive", 0);
 			PlayerPrefs.SetString("NextScene", String.Empty);
-			loading = Application.LoadLevelAdditiveAsync(str);
+			loading = Application.LoadLevelAdditiveAsync(nextScene);
 			yield return loading;
 		}
 	}

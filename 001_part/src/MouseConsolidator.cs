@@ -107,7 +107,7 @@ public class MouseConsolidator : MonoBehaviour
         }
     }
 
-    public virtual void Start() => this.lastMousePos = (Vector2) Input.mousePosition;
+    public virtual void Start() => this.lastMousePos = Input.mousePosition;
 
     public virtual void Update()
     {
@@ -191,7 +191,7 @@ public class MouseConsolidator : MonoBehaviour
                 this.buttonDown = true;
             if (mouseButtonUp)
                 this.buttonDown = false;
-            Vector2 mousePosition = (Vector2) Input.mousePosition;
+            Vector2 mousePosition = Input.mousePosition;
             if (this.btnWasDown != this.buttonDown)
             {
                 if (this.buttonDown)
@@ -204,7 +204,7 @@ public class MouseConsolidator : MonoBehaviour
             if (this.lastMousePos != mousePosition)
             {
                 Vector2 offset = mousePosition - this.lastMousePos;
-                this.SendMouseMove((Vector2) Input.mousePosition, offset, this.buttonDown);
+                this.SendMouseMove(Input.mousePosition, offset, this.buttonDown);
                 this.lastMousePos = mousePosition;
             }
             if (Input.GetAxis("Mouse ScrollWheel") < 0.0f)

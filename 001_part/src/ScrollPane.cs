@@ -375,7 +375,7 @@ public class ScrollPane : MonoBehaviour
 		Vector3 hitPoint = @params[1];
 		bool holding = @params[2].x > 0;
 		bool doubleTouch = @params[3].x > 0;
-		Vector2 scrollVector = (Vector2)(@params[4]);
+		Vector2 scrollVector = @params[4];
 		
 		if (holding && didCapture)
 		{
